@@ -1,0 +1,43 @@
+using System;
+using System.Xml.Serialization;
+
+namespace LandeRa.Code.DTO
+{
+	/// <summary>
+	/// Zusammenfassung für podcastUrl.
+	/// </summary>
+	[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+	[Serializable()]
+	[System.ComponentModel.DesignerCategoryAttribute("code")]
+	[System.Diagnostics.DebuggerStepThroughAttribute()]
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+	public class podcastUrl {
+		
+		private podcastUrlKey keyField;
+		
+		private string valueField;
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlAttributeAttribute()]
+		public podcastUrlKey key {
+			get {
+				return this.keyField;
+			}
+			set {
+				this.keyField = value;
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlTextAttribute()]
+		public string Value {
+			get {
+				return this.valueField;
+			}
+			set {
+				this.valueField = value;
+			}
+		}
+	}
+
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Xml.Serialization;
+
+namespace LandeRa.Code.DTO
+{
+	/// <summary>
+	/// Zusammenfassung für teaserimagesTeaserimage.
+	/// </summary>
+	[System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+	[Serializable()]
+	[System.ComponentModel.DesignerCategoryAttribute("code")]
+	[System.Diagnostics.DebuggerStepThroughAttribute()]
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "2.0.50727.3038")]
+	public class teaserimagesTeaserimage {
+		
+		private string keyField;
+		
+		private string altField;
+		
+		private string valueField;
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlAttributeAttribute()]
+		public string key {
+			get {
+				return this.keyField;
+			}
+			set {
+				this.keyField = value;
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlAttributeAttribute()]
+		public string alt {
+			get {
+				return this.altField;
+			}
+			set {
+				this.altField = value;
+			}
+		}
+		
+		/// <remarks/>
+		[System.Xml.Serialization.XmlTextAttribute()]
+		public string Value {
+			get {
+				return this.valueField;
+			}
+			set {
+				this.valueField = value;
+			}
+		}
+	}
+
+}

@@ -38,8 +38,8 @@ namespace LandeRa.Code
                 // Example: with timeout 200 and three jobs of one type queued together, the counts
                 // become 1, 2 and 3. The jobs then run at 0, 200 and 400 ms, and the count drops
                 // at 200, 400 and 600 ms.
-                Application.DeferredInvoke(job, args, new TimeSpan(0, 0, 0, 0, timeout * (numberRunning - 1)));
-                Application.DeferredInvoke(DecrementRunningIncrementations, type, new TimeSpan(0, 0, 0, 0, timeout * (numberRunning)));
+                Microsoft.MediaCenter.UI.Application.DeferredInvoke(job, args, new TimeSpan(0, 0, 0, 0, timeout * (numberRunning - 1)));
+                Microsoft.MediaCenter.UI.Application.DeferredInvoke(DecrementRunningIncrementations, type, new TimeSpan(0, 0, 0, 0, timeout * (numberRunning)));
             }
         }
 

@@ -843,7 +843,7 @@ namespace LandeRa.Code
             
             this.PlayingIsPaused = false;
 
-            ScrollAmount = GalleryBroadcast.SLIDER_MAX;
+            ScrollAmount = this.SLIDER_MAX;
 
             //Vista Bug: Replay a stream gives error, so wait until song is finished
             if (Application.Current.IsVista)
@@ -930,7 +930,7 @@ namespace LandeRa.Code
 
 
                     double streamAmount = (double)sp.TotalMilliseconds / this._streamDuration.TotalMilliseconds;
-                    double scrollPos = GalleryBroadcast.SLIDER_MAX - streamAmount * GalleryBroadcast.SLIDER_MAX;
+                    double scrollPos = this.SLIDER_MAX - streamAmount * this.SLIDER_MAX;
                     ScrollDelta = (int)Math.Round(scrollPos - ScrollAmount);
 
                     if (CurrentPosition.Hours > 0)
@@ -991,7 +991,7 @@ namespace LandeRa.Code
 
                     playingIsStopped = true;
 
-                    this.OnBroadcastFinished();
+                    this.OnBroadcastFinished.Invoke();
                     
                 },
 
@@ -1010,7 +1010,7 @@ namespace LandeRa.Code
                     this.Changer.MapStreamToGalleryIndex();
                     currentIndex = 0;
                     CreateInitialLayout();
-                    Application.Current.OnHideTrenner();
+                    Application.Current.OnHideTrenner.Invoke();
                     playingIsStopped = false;
                 }
 
@@ -1036,7 +1036,7 @@ namespace LandeRa.Code
             });
 
 
-            OnSliderReset();
+            OnSliderReset.Invoke();
         }
 
         #endregion

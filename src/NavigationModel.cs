@@ -539,7 +539,7 @@ namespace LandeRa.Code
                             id, maxLength, pagerOffset, showFullBroadcasts);
                         break;
                     case TeaserListChoiceType.FullBroadcast:
-                        showList = Agent.GanzeSendungen(ConfigurationHelper.GetGanzeSendungenServiceUrl(this.Configuration));
+                        showList = Agent.GanzeSendungen(ConfigurationHelper.GetGanzeSendungenServiceUrl(this.Configuration), id, maxLength, pagerOffset);
                         break;
                     default:
                         throw new Exception("Unknown teaser type");

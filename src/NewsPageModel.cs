@@ -37,7 +37,7 @@ namespace LandeRa.Code
             FirstLoaded=new Command(this);
             FirstLoaded.Invoked += ( (s, o) => 
             { 
-                 Aktuellste = AddTeasers(Aktuellste,LandeRa.Code.Navigation.GetPageTeasers("_NACHRICHTEN", TeaserListChoiceType.CurrentBroadcasts, 16, 25, State,false));
+                 Aktuellste = AddTeasers(Aktuellste,Navigation.GetPageTeasers("_NACHRICHTEN", TeaserListChoiceType.CurrentBroadcasts, 16, 25, State,false));
                  Pager = new TeaserPager(Aktuellste, 4, 0, State, "heute",true,false);
             });
 
@@ -45,7 +45,7 @@ namespace LandeRa.Code
             SecondLoaded.Invoked += (
                (s, o) =>
                 {
-                     GanzeSendungen = AddTeasers(GanzeSendungen, LandeRa.Code.Navigation.GetPageTeasers("_NACHRICHTEN", TeaserListChoiceType.FullBroadcast, 15, 25, State, false));
+                     GanzeSendungen = AddTeasers(GanzeSendungen, Navigation.GetPageTeasers("_NACHRICHTEN", TeaserListChoiceType.FullBroadcast, 15, 25, State, false));
                      Pager = new TeaserPager(GanzeSendungen, 4, 0, State, "heute", true, false); 
                 }
                );
@@ -126,7 +126,7 @@ namespace LandeRa.Code
             if (tabIndex == 1)
             {
                 CurrentChoice = new Choice(this, "", GanzeSendungen);
-                if (MeistGesehen.Length == 0)
+                if (GanzeSendungen.Length == 0)
                 {
                     ShowEmptyTeaserlistHint = true;
                    

@@ -545,7 +545,7 @@ namespace LandeRa.Code
         {
             Teaser[] teasers = new Teaser[0];
 
-            if (item.Type == OverlayItemType.Teaser)
+            if (item.Type == OverlayItemType.Overview)
             {
                 if ((item.PageType == PageType.Event) || (item.PageType == PageType.StartPage))
                 {

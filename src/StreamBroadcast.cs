@@ -570,7 +570,7 @@ namespace LandeRa.Code
                 }
                 else
                 {
-                    OnBroadcastFinished();
+                    OnBroadcastFinished.Invoke();
                 }
             }, delegate(MediaTransport t) 
             {
@@ -598,7 +598,7 @@ namespace LandeRa.Code
                 }
             }, delegate(MediaTransport t) { });
 
-            OnSliderReset();
+            OnSliderReset.Invoke();
         }
 
         void ResizeTheSlider(int hours)
@@ -657,7 +657,7 @@ namespace LandeRa.Code
                 {
                     if (!_backFromFullScreenInvoked)
                     {
-                       OnBroadcastFinished();
+                       OnBroadcastFinished.Invoke();
                     }
                     else
                     {

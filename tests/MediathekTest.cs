@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using LandeRa;
+using LandeRa.Code;
+using Microsoft.MediaCenter;
+using Microsoft.MediaCenter.Hosting;
+using Microsoft.MediaCenter.TV.Epg;
+using Microsoft.Win32;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace LandeRa.Tests
+{
+    /// <summary>
+    /// Grundlage jedes Tests: der Dienst laeuft auf 127.0.0.1, die Registry-Werte des Installers
+    /// zeigen auf ihn, die Kultur ist de-DE. Starte() tut, was Media Center tut; Lande() tut, was
+    /// das Markup einer Seite beim Laden tut.
+    /// </summary>
+    public abstract class MediathekTest : IDisposable
+    {
+        protected static readonly Mediathekdienst.Dienst Dienst;
+        protected static readonly string Adresse;
+        protected static readonly string Ordner = Path.Combine(Path.GetTempPath(), "LandeRa.Tests");
+
+        protected AddInHost Host;
+        protected MyAddIn AddIn;
+
+        static MediathekTest()
+        {
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("de-DE");
+            TcpListener frei = new TcpListener(IPAddress.Loopback, 0);
+            frei.Start();
+            int port = ((IPEndPoint)frei.LocalEndpoint).Port;
+            frei.Stop();
+            Adresse = "http://127.0.0.1:" + port + "/";
+            Dienst = new Mediathekdienst.Dienst(port, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "inhalt.xml"));
+            Dienst.Start();
+            Directory.CreateDirectory(Ordner);
+            Settings.MerklisteFilePath = Path.Combine(Ordner, "merkliste.xml");
+            Settings.DownloadDestination = Ordner;
+        }
+
+        protected MediathekTest()
+        {
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
+            File.Delete(Settings.MerklisteFilePath);
+            Settings.IsPreview = false;
+            Lineup.CallSigns.Clear();
+            Registrieren(Settings.RegistryRoot, "2.1.5");
+        }
+
+        protected static void Registrieren(string wurzel, string version)
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(wurzel))
+            {
+                key.SetValue("SiteUrl", Adresse + "konfiguration");
+                key.SetValue("UpdateUrl", Adresse + "istMCEUpdateVerfuegbar");
+                key.SetValue("Version", version);
+                key.SetValue("JALRINOChannel", "JALRINO");
+                key.DeleteValue("TVCard", false);
+            }
+        }
+
+        protected static Code.Application App { get { return Code.Application.Current; } }
+
+        protected static NavigationModel Navigation { get { return App.Navigation; } }
+
+        protected void Starte()
+        {
+            Starte(new Dictionary<string, object>());
+        }
+
+        protected void Starte(Dictionary<string, object> entryPointInfo)
+        {
+            Host = new AddInHost();
+            foreach (KeyValuePair<string, object> info in entryPointInfo)
+            {
+                Host.ApplicationContext.EntryPointInfo[info.Key] = info.Value;
+            }
+            AddIn = new MyAddIn();
+            AddIn.Initialize(new Dictionary<string, object>(), entryPointInfo);
+            AddIn.Launch(Host);
+        }
+
+        /// <summary>Die Seite, die gerade offen ist, mit dem, was sie bekam ("Para").</summary>
+        protected static PageRequest Seite
+        {
+            get { return (PageRequest)App.Session.CurrentProperties["Para"]; }
+        }
+
+        /// <summary>Was das Markup einer Seite beim Laden tut.</summary>
+        protected static PageRequest Lande()
+        {
+            PageRequest para = Seite;
+            App.Session.SetCurrentPage(para);
+            return para;
+        }
+
+        protected static TopLevelNavigationItem Eintrag(string key)
+        {
+            return Navigation.GetTopLevelNavigationItem(key) ?? Navigation.GetMetaNavigationItem(key);
+        }
+
+        /// <summary>Waehlt einen Eintrag der Navigation und laesst die Seite laden.</summary>
+        protected static PageRequest Waehle(string key)
+        {
+            Eintrag(key).Navigate();
+            return Lande();
+        }
+
+        protected static MediaTransport Transport
+        {
+            get { return App.Host.MediaCenterEnvironment.MediaExperience.Transport; }
+        }
+
+        protected static void Warte(Func<bool> bedingung)
+        {
+            DateTime ende = DateTime.Now.AddSeconds(10);
+            while (!bedingung())
+            {
+                Assert.True(DateTime.Now < ende, "Wartezeit abgelaufen");
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>Ob eine Anfrage, die mit dem Pfad beginnt, beim Dienst ankam.</summary>
+        protected static bool Angekommen(string pfad)
+        {
+            lock (Dienst.Anfragen)
+            {
+                return Dienst.Anfragen.Any(a => a.StartsWith(pfad, StringComparison.Ordinal));
+            }
+        }
+
+        public void Dispose()
+        {
+            if (AddIn != null)
+            {
+                AddIn.Uninitialize();
+            }
+            App.StopPlaying();
+        }
+    }
+}

@@ -133,10 +133,7 @@ namespace LandeRa.Tests
         /// <summary>Ob eine Anfrage, die mit dem Pfad beginnt, beim Dienst ankam.</summary>
         protected static bool Angekommen(string pfad)
         {
-            lock (Dienst.Anfragen)
-            {
-                return Dienst.Anfragen.Any(a => a.StartsWith(pfad, StringComparison.Ordinal));
-            }
+            return Dienst.Anfragen.ToList().Any(a => a.StartsWith(pfad, StringComparison.Ordinal));
         }
 
         public void Dispose()
@@ -144,8 +141,8 @@ namespace LandeRa.Tests
             if (AddIn != null)
             {
                 AddIn.Uninitialize();
+                App.StopPlaying();
             }
-            App.StopPlaying();
         }
     }
 }

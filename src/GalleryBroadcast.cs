@@ -771,7 +771,7 @@ namespace LandeRa.Code
                 if (t.TotalDays <= 7)
                 {
                     if (t.TotalDays < 1 && t.Hours <= 1)
-                        return "NOCH " + t.Minutes + " MINUTEN SICHTBAR";
+                        return "NOCH " + (int)t.TotalMinutes + " MINUTEN SICHTBAR";
                     else if (t.TotalDays < 1 && t.Hours <= 12 && t.Hours > 1)
                         return "NOCH " + t.Hours + " STUNDEN SICHTBAR";
                     else

@@ -74,7 +74,6 @@ namespace LandeRa.Code
 
             if (IsFrontCard)
             {
-                this.Value.origin = "sdds";
                 this.FirePropertyChanged("Origin");
             }
 

@@ -42,13 +42,14 @@ namespace LandeRa.Code
     }
 
     /// <summary>
-    /// TEASER ist der Standardwert: die Teaserliste.
+    /// TEASER ist der Standardwert: die Teaserliste. Die Beitraege einer Einzelsendung laufen wie
+    /// eine Teaserliste.
     /// </summary>
     public enum PlaylistType
     {
         TEASER,
         Merkliste,
-        Einzelsendung
+        Einzelsendung = TEASER
     }
 
     public enum SortOption

@@ -213,7 +213,7 @@ namespace LandeRa.Code
                 {
                     if (span.TotalDays < 1 && span.Hours <= 1)
                     {
-                        return "NOCH " + span.Minutes + " MINUTEN SICHTBAR";
+                        return "NOCH " + (int)span.TotalMinutes + " MINUTEN SICHTBAR";
                     }
 
                     if (span.TotalDays < 1 && span.Hours <= 12 && span.Hours > 1)

@@ -27,7 +27,15 @@ namespace Microsoft.MediaCenter.UI
             {
                 foreach (Action action in _queue.GetConsumingEnumerable())
                 {
-                    action();
+                    try
+                    {
+                        action();
+                    }
+                    catch (Exception e)
+                    {
+                        // reported; the UI thread goes on with the next event
+                        Console.Error.WriteLine(e);
+                    }
                 }
             });
             thread.IsBackground = true;

@@ -49,7 +49,7 @@ namespace Mediathekdienst
         private readonly string _basis;
         private readonly Inhalt _inhalt;
         private readonly Dictionary<string, Func<Parameter, XElement>> _dienste;
-        private readonly SynchronizedCollection<string> _anfragen = new SynchronizedCollection<string>();
+        private readonly List<string> _anfragen = new List<string>();
         private volatile HttpListener _listener;
 
         public Dienst(int port, string inhaltPfad)
@@ -87,8 +87,8 @@ namespace Mediathekdienst
             };
         }
 
-        /// <summary>Pfad und Query jeder empfangenen Anfrage, in der Reihenfolge ihres Eingangs.</summary>
-        public IList<string> Anfragen { get { return _anfragen; } }
+        /// <summary>Pfad und Query jeder bisher empfangenen Anfrage, in der Reihenfolge ihres Eingangs.</summary>
+        public string[] Anfragen { get { lock (_anfragen) { return _anfragen.ToArray(); } } }
 
         public void Start()
         {
@@ -127,7 +127,7 @@ namespace Mediathekdienst
         private void Beantworte(HttpListenerContext kontext)
         {
             string roh = kontext.Request.RawUrl;
-            _anfragen.Add(roh);
+            lock (_anfragen) { _anfragen.Add(roh); }
             int frage = roh.IndexOf('?');
             string pfad = (frage < 0 ? roh : roh.Substring(0, frage)).TrimStart('/');
             Parameter parameter = new Parameter(frage < 0 ? "" : roh.Substring(frage + 1));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -133,7 +134,49 @@ namespace LandeRa.Tests
         /// <summary>Ob eine Anfrage, die mit dem Pfad beginnt, beim Dienst ankam.</summary>
         protected static bool Angekommen(string pfad)
         {
-            return Dienst.Anfragen.ToList().Any(a => a.StartsWith(pfad, StringComparison.Ordinal));
+            return Anzahl(pfad) > 0;
+        }
+
+        /// <summary>Wie viele Anfragen, die mit dem Pfad beginnen, der Dienst bisher bekam.</summary>
+        protected static int Anzahl(string pfad)
+        {
+            return Dienst.Anfragen.Count(a => a.StartsWith(pfad, StringComparison.Ordinal));
+        }
+
+        /// <summary>Ob nach den ersten "vorher" Anfragen eine ankam, die mit dem Pfad beginnt.</summary>
+        protected static bool Seit(int vorher, string pfad)
+        {
+            return Dienst.Anfragen.Skip(vorher).Any(a => a.StartsWith(pfad, StringComparison.Ordinal));
+        }
+
+        protected static string[] Ids(IEnumerable teaser)
+        {
+            return teaser.Cast<Teaser>().Select(t => t.ID).ToArray();
+        }
+
+        /// <summary>Waehlt einen Beitrag aus der Liste "Aktuellste" eines Kanals und laesst seine Seite laden.</summary>
+        protected static BroadcastState Spiele(string kanal, string id)
+        {
+            Navigation.GetPageTeasers(kanal, TeaserListChoiceType.CurrentBroadcasts, 25, 0, Seite.NavigationState, false)
+                .Single(t => t.ID == id).NavigateAndPlay();
+            return ((BroadcastPageRequest)Lande()).BroadcastState;
+        }
+
+        /// <summary>
+        /// Wie das Markup der Abspielseite: das Ende des Beitrags fuehrt zu HandleFinished. Bei einem Stream zaehlt
+        /// nur das Ende, das der Host meldet: hier laufen die Schritte des Tests nicht auf dem UI-Thread, so kann
+        /// die Meldung des Anhaltens bei einem Seitenwechsel ankommen, bevor der Tracker aufhoert zuzusehen.
+        /// </summary>
+        protected static void BeiEnde(BroadcastState bs)
+        {
+            MediaTransport transport = Transport;
+            bs.Broadcast.OnBroadcastFinished.Invoked += (s, e) =>
+            {
+                if (!bs.Broadcast.HasStream || transport.PlayState == PlayState.Finished)
+                {
+                    bs.HandleFinished(bs.TeaserNavigationState);
+                }
+            };
         }
 
         public void Dispose()

@@ -1,5 +1,9 @@
+using System;
 using System.Collections.Generic;
 using LandeRa.Code;
+using Microsoft.MediaCenter;
+using Microsoft.MediaCenter.Hosting;
+using Microsoft.Win32;
 using Xunit;
 
 namespace LandeRa.Tests
@@ -22,6 +26,74 @@ namespace LandeRa.Tests
             Assert.Equal(new[] { "STARTSEITE", "NACHRICHTEN", "|", "SENDUNG VERPASST", "LIVE", "|", "SENDUNGEN A-Z", "RUBRIKEN", "THEMEN", "|", "SOMMERFEST DER REGIONEN" }, namen);
             Assert.Equal("SUCHE", Eintrag("search").Name);
             Assert.Equal("resx://LandeRa/LandeRa.Resources/jalrino_logo", App.LogoUrl);
+        }
+
+        [Fact]
+        public void VorschauLiestIhreEigeneWurzelUndZeigtDasVorschaulogo()
+        {
+            Registrieren(@"Software\JALRINO\JALRINO PREVIEW", "2.1.5");
+            // ohne die Wurzel des vollen Add-ins: die Vorschau darf sie nicht brauchen
+            Registry.LocalMachine.DeleteSubKeyTree(Settings.RegistryRoot, false);
+
+            Starte(new Dictionary<string, object> { { "context", "preview" } });
+
+            Assert.True(Settings.IsPreview);
+            Assert.Equal("StartPage", Seite.PageName);
+            Assert.Equal("resx://LandeRa/LandeRa.Resources/preview", App.LogoUrl);
+        }
+
+        [Fact]
+        public void AeltereVersionZeigtStattDerStartseiteEinenHinweis()
+        {
+            // aelterer Build derselben Schnittstelle: Hinweis auf einen neuen Client
+            Registrieren(Settings.RegistryRoot, "2.1.4");
+            Starte();
+            Assert.Equal("NewClient", Seite.PageName);
+            Assert.True(Angekommen("/istMCEUpdateVerfuegbar?version=2.1.4"));
+            Assert.NotNull(Navigation);
+
+            try
+            {
+                // wer den Hinweis abbestellt hat, kommt zur Startseite, nicht aber an einer neuen Schnittstelle vorbei
+                Settings.DontShowHint = true;
+                Starte();
+                Assert.Equal("StartPage", Seite.PageName);
+
+                Registrieren(Settings.RegistryRoot, "2.0.9");
+                Starte();
+                Assert.Equal("NewInterface", Seite.PageName);
+            }
+            finally
+            {
+                Settings.DontShowHint = false;
+            }
+
+            // eine Versionsangabe, die der Dienst ablehnt, haelt den Start nicht auf
+            Registrieren(Settings.RegistryRoot, "2.1");
+            Starte();
+            Assert.Equal("StartPage", Seite.PageName);
+        }
+
+        [Fact]
+        public void LaufendeWiedergabeBeimStartZeigtDieGemeinsameAnsicht()
+        {
+            StarteBeiWiedergabe(1);
+            Assert.Equal("StartPage", Seite.PageName);
+
+            StarteBeiWiedergabe(2);
+            Assert.Equal("SharedViewPortPage", Seite.PageName);
+            Assert.Equal(PlayState.Playing, Transport.PlayState);
+        }
+
+        /// <summary>Starte(), nur dass der Host schon etwas abspielt (Rate 2) oder angehalten hat (Rate 1).</summary>
+        private void StarteBeiWiedergabe(float rate)
+        {
+            Host = new AddInHost();
+            Host.MediaCenterEnvironment.MediaExperience.Transport.PlayRate = rate;
+            Host.MediaCenterEnvironment.MediaExperience.Transport.Position = TimeSpan.FromMinutes(3);
+            AddIn = new MyAddIn();
+            AddIn.Initialize(new Dictionary<string, object>(), new Dictionary<string, object>());
+            AddIn.Launch(Host);
         }
     }
 }

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using LandeRa;
 using LandeRa.Code;
 using Microsoft.MediaCenter;
 using Microsoft.MediaCenter.Hosting;
@@ -87,6 +86,17 @@ namespace LandeRa.Tests
             }
             AddIn = new MyAddIn();
             AddIn.Initialize(new Dictionary<string, object>(), entryPointInfo);
+            AddIn.Launch(Host);
+        }
+
+        /// <summary>Starte(), nur dass der Host schon etwas abspielt (Rate 2) oder angehalten hat (Rate 1).</summary>
+        protected void StarteBeiWiedergabe(float rate)
+        {
+            Host = new AddInHost();
+            Host.MediaCenterEnvironment.MediaExperience.Transport.PlayRate = rate;
+            Host.MediaCenterEnvironment.MediaExperience.Transport.Position = TimeSpan.FromMinutes(3);
+            AddIn = new MyAddIn();
+            AddIn.Initialize(new Dictionary<string, object>(), new Dictionary<string, object>());
             AddIn.Launch(Host);
         }
 

@@ -1,9 +1,6 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using LandeRa.Code;
 using Microsoft.MediaCenter;
-using Microsoft.MediaCenter.Hosting;
 using Xunit;
 
 namespace LandeRa.Tests
@@ -52,12 +49,7 @@ namespace LandeRa.Tests
             Assert.Equal("StartPage", Lande().PageName);
 
             // Start waehrend der Host abspielt -> Vollbild-TV: beide ohne Verlauf, zurueck schliesst
-            Host = new AddInHost();
-            Host.MediaCenterEnvironment.MediaExperience.Transport.PlayRate = 2;
-            Host.MediaCenterEnvironment.MediaExperience.Transport.Position = TimeSpan.FromMinutes(3);
-            AddIn = new MyAddIn();
-            AddIn.Initialize(new Dictionary<string, object>(), new Dictionary<string, object>());
-            AddIn.Launch(Host);
+            StarteBeiWiedergabe(2);
             Assert.Equal("SharedViewPortPage", Lande().PageName);
             App.Session.GoToZDFTVFullScreen();
             Assert.Equal("FullScreenTVPage", Lande().PageName);

@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using LandeRa.Code;
 using Microsoft.MediaCenter;
-using Microsoft.MediaCenter.Hosting;
 using Microsoft.Win32;
 using Xunit;
 
@@ -83,17 +81,6 @@ namespace LandeRa.Tests
             StarteBeiWiedergabe(2);
             Assert.Equal("SharedViewPortPage", Seite.PageName);
             Assert.Equal(PlayState.Playing, Transport.PlayState);
-        }
-
-        /// <summary>Starte(), nur dass der Host schon etwas abspielt (Rate 2) oder angehalten hat (Rate 1).</summary>
-        private void StarteBeiWiedergabe(float rate)
-        {
-            Host = new AddInHost();
-            Host.MediaCenterEnvironment.MediaExperience.Transport.PlayRate = rate;
-            Host.MediaCenterEnvironment.MediaExperience.Transport.Position = TimeSpan.FromMinutes(3);
-            AddIn = new MyAddIn();
-            AddIn.Initialize(new Dictionary<string, object>(), new Dictionary<string, object>());
-            AddIn.Launch(Host);
         }
     }
 }

@@ -77,12 +77,15 @@ namespace LandeRa.Code
 
         public string SearchLength { get { return Details.length ?? ""; } }
 
+        /// <summary>
+        /// Die Laenge eines Videos; eine Bildergalerie zaehlt in length ihre Bilder und hat keine.
+        /// </summary>
         public TimeSpan VideoLength
         {
             get
             {
-                TimeSpan length;
-                if (!TimeSpan.TryParse(Details.length, out length))
+                TimeSpan length = TimeSpan.Zero;
+                if (IsVideo && !TimeSpan.TryParse(Details.length, out length))
                 {
                     int minutes;
                     int.TryParse((Details.length ?? "").Replace(" min", ""), out minutes);

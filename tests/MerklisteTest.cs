@@ -89,6 +89,9 @@ namespace LandeRa.Tests
             BroadcastState erster = ((BroadcastPageRequest)Lande()).BroadcastState;
             Assert.Equal("k_suppe", Seite.BroadcastID);
             Assert.True(erster.IsInUserCollection); // die Sendung ist gemerkt
+            // die Kapitel des Players sind ihre Beitraege; die Galerie zaehlt nicht zur Laenge
+            Assert.Equal(new[] { "k_suppe", "g_kochen", "k_brot" }, erster.CuePoints.Cast<CuePoint>().Select(k => k.Teaser.ID));
+            Assert.Equal("00:37:00", erster.CuePointsTotalLength);
 
             BeiEnde(erster);
             erster.Broadcast.PlayStream();

@@ -106,10 +106,15 @@ namespace LandeRa.Tests
             Assert.Equal(PlayState.Playing, Transport.PlayState);
             Assert.False(video.PlayingIsPaused);
 
-            // ein Livestream wird angehalten statt pausiert
-            StreamBroadcast live = (StreamBroadcast)Spiele("e_sommerfest", "l_buehne").Broadcast;
+            // ein Livestream ohne Laufzeit zeigt seine Position, laesst sich merken und wird angehalten statt pausiert
+            BroadcastState livestream = Spiele("e_sommerfest", "l_buehne");
+            StreamBroadcast live = (StreamBroadcast)livestream.Broadcast;
             live.PlayStream();
             Assert.Equal(Adresse + "dateien/l_buehne_veryhigh.wmv", Host.MediaCenterEnvironment.PlayedMedia);
+            Transport.Position = TimeSpan.FromSeconds(30);
+            Warte(() => live.PlayingPosition == "00:30");
+            livestream.AddToUserCollection();
+            Assert.True(livestream.IsInUserCollection);
             live.PausePlaying();
             Assert.Equal(PlayState.Stopped, Transport.PlayState);
             Assert.True(live.PlayingIsPaused);

@@ -372,11 +372,11 @@ namespace Mediathekdienst
             }
             Beitrag b = _inhalt.FindeBeitrag(id);
             if (b == null) { return null; }
-            bool asx = b.Formitaeten.Any(f => (bool?)f.Attribute("asx") == true);
-            if (endung == ".asx" && asx)
+            XElement asx = b.Formitaeten.FirstOrDefault(f => (bool?)f.Attribute("asx") == true);
+            if (endung == ".asx" && asx != null)
             {
-                return Xml(new XElement("ASX", new XAttribute("version", "3.0"), new XElement("Entry",
-                    new XElement("Ref", new XAttribute("href", _basis + "dateien/" + b.Id + "_veryhigh.wmv")))));
+                return Xml(new XElement("ASX", new XAttribute("version", "3.0"), new XElement("Entry", new XElement("Ref",
+                    new XAttribute("href", _basis + "dateien/" + b.Id + "_" + (string)asx.Attribute("qualitaet") + ".wmv")))));
             }
             if (endung == ".ttml" && b.Daten.Element("untertitel") != null)
             {
@@ -386,8 +386,7 @@ namespace Mediathekdienst
                         z.Nodes()))))));
             }
             bool gibtEs = endung == ".mp3" && b.Typ.EndsWith("audio")
-                || qualitaet != null && (b.Formitaeten.Any(f => (string)f.Attribute("qualitaet") == qualitaet)
-                    || asx && qualitaet == "veryhigh");
+                || qualitaet != null && b.Formitaeten.Any(f => (string)f.Attribute("qualitaet") == qualitaet);
             return gibtEs ? Encoding.ASCII.GetBytes("Testinhalt " + name + "\n") : null;
         }
 
@@ -443,7 +442,7 @@ namespace Mediathekdienst
             return new XElement("details",
                 new XElement("assetId", b.Id), new XElement("originChannelId", kanal.Id), new XElement("originChannelTitle", kanal.Titel),
                 b.WeitereKanaele.Length == 0 ? null : new XElement("otherChannels", string.Join(";", b.WeitereKanaele)),
-                Kind("length", b.IstGalerie ? b.Daten.Elements("bild").Count().ToString() : b.Dauer),
+                new XElement("length", b.IstGalerie ? b.Daten.Elements("bild").Count().ToString() : b.Dauer ?? ""),
                 new XElement("airtime", sendezeit.ToString(Iso, CultureInfo.InvariantCulture)),
                 new XElement("timetolive", sendezeit.AddDays(b.Verfuegbar).ToString(Iso, CultureInfo.InvariantCulture)),
                 new XElement("member", Tageszeit(b.Zeit)), new XElement("hasCaption", b.Daten.Element("untertitel") != null),

@@ -1,9 +1,9 @@
 namespace LandeRa.Code
 {
     /// <summary>
-    /// Liest die Werte der Konfiguration des Dienstes: das Woerterbuch der Texte und die
-    /// Systemwerte mit den Adressen der Dienste. Ein fehlender Schluessel, oder eine Frage bevor
-    /// die Konfiguration da ist, ergibt "".
+    /// Reads the values of the service's configuration: the dictionary of texts and the system
+    /// values with the service URLs. A missing key, or a request made before the configuration
+    /// is loaded, returns "".
     /// </summary>
     public static class ConfigurationHelper
     {

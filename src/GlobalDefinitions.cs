@@ -1,7 +1,7 @@
 namespace LandeRa.Code
 {
     /// <summary>
-    /// Antwort der Update-Pruefung (mceUpdate des Dienstes).
+    /// Result of the update check (the service's mceUpdate).
     /// </summary>
     public enum Update
     {
@@ -23,7 +23,7 @@ namespace LandeRa.Code
     }
 
     /// <summary>
-    /// Aus welcher Liste ein Teaser stammt.
+    /// The list a teaser comes from.
     /// </summary>
     public enum TeaserListChoiceType
     {
@@ -42,8 +42,8 @@ namespace LandeRa.Code
     }
 
     /// <summary>
-    /// TEASER ist der Standardwert: die Teaserliste. Die Beitraege einer Einzelsendung laufen wie
-    /// eine Teaserliste.
+    /// TEASER is the default value: the teaser list. The broadcasts of an Einzelsendung play like
+    /// a teaser list.
     /// </summary>
     public enum PlaylistType
     {
@@ -81,8 +81,8 @@ namespace LandeRa.Code
     }
 
     /// <summary>
-    /// Fehlerarten des Dienstes, benannt wie dessen Statuscodes; der Name ergibt den
-    /// Woerterbuchschluessel "titel_fehler-...".
+    /// Error kinds of the service, named like its status codes. The name gives the dictionary
+    /// key "titel_fehler-...".
     /// </summary>
     public enum ServiceExceptionType
     {

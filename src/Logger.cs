@@ -4,7 +4,7 @@ using System.IO;
 namespace LandeRa.Code
 {
     /// <summary>
-    /// Haengt Meldungen an die Logdatei an. Ein Fehler beim Schreiben wird verschluckt.
+    /// Appends messages to the log file. An error while writing is swallowed.
     /// </summary>
     public static class Logger
     {

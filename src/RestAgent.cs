@@ -10,8 +10,8 @@ using System.Xml.Serialization;
 namespace LandeRa.Code
 {
     /// <summary>
-    /// Spricht mit dem XML-Webdienst der Mediathek: jede Anfrage ist ein GET mit ihren Parametern
-    /// in der Query, jede Antwort ein &lt;response&gt;. Ein Status ungleich ok wirft eine
+    /// Talks to the Mediathek's XML web service. Each request is a GET with its parameters in the
+    /// query, and each answer is a &lt;response&gt;. A status other than ok throws a
     /// ServiceException.
     /// </summary>
     public class RestAgent
@@ -50,7 +50,7 @@ namespace LandeRa.Code
             return (DTO.imageseries)Get(url, "id", id, "channelId", channelId);
         }
 
-        /// <param name="date">Zeitraum als Query, "startdate=ddMMyy&amp;enddate=ddMMyy"</param>
+        /// <param name="date">Date range query, "startdate=ddMMyy&amp;enddate=ddMMyy"</param>
         public DTO.teaserlist SendungVerpasst(string url, int maxLength, int offset, string date)
         {
             return (DTO.teaserlist)Get(url + (url.IndexOf('?') < 0 ? "?" : "&") + date, "maxLength", maxLength, "offset", offset);
@@ -142,7 +142,7 @@ namespace LandeRa.Code
         }
 
         /// <summary>
-        /// Meldet dem Dienst, dass der Beitrag angesehen wird.
+        /// Tells the service the broadcast is being watched.
         /// </summary>
         public void Tracking(string id)
         {
@@ -155,7 +155,7 @@ namespace LandeRa.Code
         }
 
         /// <summary>
-        /// Sendet ein GET ohne auf die Antwort zu achten; Fehler landen im Log.
+        /// Sends a GET and ignores the answer. Errors are logged.
         /// </summary>
         public void DoRequest(string url)
         {
@@ -173,8 +173,8 @@ namespace LandeRa.Code
         }
 
         /// <summary>
-        /// Macht aus der Teaserliste des Dienstes die Teaser der Oberflaeche. Die spielbaren Treffer
-        /// einer Suche bilden zugleich die Playlist, in der sie abgespielt werden.
+        /// Turns the service's teaser list into the teasers of the UI. The playable results of a
+        /// search also form the playlist they are played in.
         /// </summary>
         public Teaser[] GetMCETeasers(DTO.teaserlist teaserlist, NavigationState state, TeaserListChoiceType choiceType)
         {

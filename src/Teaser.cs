@@ -4,8 +4,8 @@ using Microsoft.MediaCenter.UI;
 namespace LandeRa.Code
 {
     /// <summary>
-    /// Ein Teaser einer Liste der Oberflaeche ueber dem Teaser des Dienstes: ein Beitrag (Video,
-    /// Livestream, Bildergalerie) oder ein Kanal (Sendung, Rubrik, Thema).
+    /// A teaser of a UI list over the service's teaser: a broadcast (video, live stream, picture
+    /// gallery) or a channel (Sendung, Rubrik, Thema).
     /// </summary>
     public class Teaser : ModelItem
     {
@@ -71,14 +71,14 @@ namespace LandeRa.Code
         }
 
         /// <summary>
-        /// Die Tageszeit der Ausstrahlung ("abends" ...), nach der Sendung verpasst sortiert.
+        /// The time of day of the airing ("abends" ...) that Sendung verpasst sorts by.
         /// </summary>
         public string Member { get { return Details.member; } }
 
         public string SearchLength { get { return Details.length ?? ""; } }
 
         /// <summary>
-        /// Die Laenge eines Videos; eine Bildergalerie zaehlt in length ihre Bilder und hat keine.
+        /// The length of a video. A picture gallery counts its images in length and has none.
         /// </summary>
         public TimeSpan VideoLength
         {
@@ -107,12 +107,12 @@ namespace LandeRa.Code
         }
 
         /// <summary>
-        /// Ein Kanal fuehrt zu weiteren Teasern statt zu einem Beitrag.
+        /// A channel leads to further teasers, not to a broadcast.
         /// </summary>
         public bool IsChannel { get { return _value != null && !IsVideo && !IsImageGallery; } }
 
         /// <summary>
-        /// Ein Kanal mit nur einem Beitrag.
+        /// A channel with one broadcast.
         /// </summary>
         public bool IsEinzelsendung { get { return IsChannel && NumberOfChannelTeasers == 1; } }
 
@@ -121,7 +121,7 @@ namespace LandeRa.Code
         public NavigationState MyNavigationState { get { return _myNavigationState; } set { _myNavigationState = value; } }
 
         /// <summary>
-        /// Die Playlist, in der der Beitrag abgespielt wird, sofern seine Liste eine bildet.
+        /// The playlist the broadcast is played in, if its list forms one.
         /// </summary>
         public Playlist Playlist { get { return _playlist; } set { _playlist = value; } }
 
@@ -145,7 +145,7 @@ namespace LandeRa.Code
         }
 
         /// <summary>
-        /// Was die Wahl des Teasers bewirkt: ein Kanal wird geoeffnet, ein Beitrag abgespielt.
+        /// What choosing the teaser does: a channel is opened, a broadcast is played.
         /// </summary>
         public virtual void NavigateAndPlay()
         {
@@ -177,7 +177,7 @@ namespace LandeRa.Code
         }
 
         /// <summary>
-        /// Oeffnet diesen Beitrag innerhalb der laufenden Playlist.
+        /// Opens this broadcast within the current playlist.
         /// </summary>
         public void JumpInCuePointList()
         {
@@ -186,7 +186,7 @@ namespace LandeRa.Code
     }
 
     /// <summary>
-    /// Der Teaser, der zur Suche nach einem Begriff fuehrt, etwa dem Titel des Kanals.
+    /// The teaser that leads to a search for a term, such as the channel's title.
     /// </summary>
     public class SearchTeaser : Teaser
     {

@@ -6,9 +6,9 @@ using System.Xml.Serialization;
 namespace LandeRa.Code
 {
     /// <summary>
-    /// Die Merkliste des Benutzers. Sie steht als XML in Settings.MerklisteFilePath, wird beim
-    /// Start gelesen und nach jeder Aenderung geschrieben; jede Aenderung ruft
-    /// UserCollectionChanged der Anwendung auf.
+    /// The user's watch list (Merkliste). It is kept as XML in Settings.MerklisteFilePath, read
+    /// at start and written after each change. Each change invokes the application's
+    /// UserCollectionChanged.
     /// </summary>
     public class UserCollection
     {

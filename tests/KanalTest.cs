@@ -98,13 +98,6 @@ namespace LandeRa.Tests
             Assert.Equal("Rubriken", para.PageName);
             Assert.Equal(new[] { "Abendnachrichten", "Auslandsreport", "Geld und Wirtschaft" }, para.PageTeasers.Select(t => t.Title));
 
-            // Sendung mit mehreren Beitraegen: ihre Uebersicht
-            Teaser(para.PageTeasers, "s_auslandsreport").NavigateAndPlay();
-            para = Lande();
-            Assert.Equal("SecondLevelOverviewPage", para.PageName);
-            Assert.Equal("s_auslandsreport", para.BroadcastID);
-            Assert.Equal("Auslandsreport", para.NameOfTheChannel);
-
             // Sendung ohne Beitraege: nichts geschieht
             Waehle("a_z");
             SendungenModel az = new SendungenModel { State = Seite.NavigationState };

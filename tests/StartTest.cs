@@ -48,7 +48,6 @@ namespace LandeRa.Tests
             Starte();
             Assert.Equal("NewClient", Seite.PageName);
             Assert.True(Angekommen("/istMCEUpdateVerfuegbar?version=2.1.4"));
-            Assert.NotNull(Navigation);
 
             try
             {

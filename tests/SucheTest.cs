@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using LandeRa.Code;
 using Xunit;
@@ -7,7 +6,7 @@ using Xunit;
 namespace LandeRa.Tests
 {
     /// <summary>
-    /// Job 11: einen Begriff suchen, die Spalten der Treffer sortieren, Treffer merken.
+    /// Job 11: einen Begriff suchen und die Spalten der Treffer sortieren (Treffer merken: MerklisteTest).
     /// </summary>
     public class SucheTest : MediathekTest
     {
@@ -108,33 +107,6 @@ namespace LandeRa.Tests
             string[] sendungen = suche.SearchResults.Select(t => t.ChannelTitle).ToArray();
             Assert.Equal(sendungen.OrderBy(k => k, StringComparer.CurrentCulture), sendungen);
             Assert.Equal(4, sortiert);
-        }
-
-        [Fact]
-        public void TrefferMerkenUndWiederEntfernen()
-        {
-            SearchModel suche = OeffneSuche();
-            suche.Search("Vulkan");
-            Teaser film = suche.SearchResults.Single(t => t.ID == "w_vulkane");
-            Assert.False(film.IsInUserCollection);
-
-            suche.AddToMerkliste(film);
-            Assert.True(film.IsInUserCollection);
-            Assert.Equal(new[] { "w_vulkane" }, App.UserCollection.Items.Select(i => i.ID));
-            Assert.Contains("w_vulkane", File.ReadAllText(Settings.MerklisteFilePath));
-            Assert.Equal("MERKLISTE (1)", Eintrag("merkliste").Name);
-
-            // eine neue Suche zeigt den gemerkten Treffer als gemerkt
-            suche.Search("Vulkan");
-            Assert.True(suche.SearchResults.Single(t => t.ID == "w_vulkane").IsInUserCollection);
-            Assert.False(suche.SearchResults.Single(t => t.ID == "g_vulkane").IsInUserCollection);
-
-            film = suche.SearchResults.Single(t => t.ID == "w_vulkane");
-            suche.AddToMerkliste(film);
-            Assert.False(film.IsInUserCollection);
-            Assert.Empty(App.UserCollection.Items);
-            Assert.DoesNotContain("w_vulkane", File.ReadAllText(Settings.MerklisteFilePath));
-            Assert.Equal("MERKLISTE (0)", Eintrag("merkliste").Name);
         }
     }
 }

@@ -71,7 +71,7 @@ namespace LandeRa.Code
       public PaneState PaneState
       {
           get { return _paneState; }
-          set { if (_paneState != value) { this.FirePropertyChanged("PaneState"); } _paneState = value; }
+          set { if (_paneState != value) { _paneState = value; this.FirePropertyChanged("PaneState"); } }
       }
 
       public string CurrentStream { get { return _currentStream; } set { _currentStream = value; } }
@@ -388,6 +388,7 @@ namespace LandeRa.Code
                   RegistryKey mcRoot = Registry.LocalMachine.OpenSubKey(Settings.RegistryRoot, false);
 
                   Object mcTvCard = mcRoot.GetValue("TVCard");
+                  mcRoot.Close();
 
                   if (mcTvCard != null)
                   {
@@ -429,7 +430,7 @@ namespace LandeRa.Code
       {
           try
           {
-              this.Host.MediaCenterEnvironment.PlayMedia(MediaType.Audio, Settings.JALRINOChannel, false);
+              this.Host.MediaCenterEnvironment.PlayMedia(MediaType.TV, Settings.JALRINOChannel, false);
 
               if (this.Host.MediaCenterEnvironment.MediaExperience.Transport.PlayState == PlayState.Error || this.Host.MediaCenterEnvironment.MediaExperience.Transport.Position < System.TimeSpan.Zero)
               {
@@ -487,7 +488,8 @@ namespace LandeRa.Code
 				wc.DownloadFileCompleted += delegate(object s, AsyncCompletedEventArgs o)
 				{
 						Logger.Log("download ended");
-						Host.MediaCenterEnvironment.Dialog(Settings.DownloadCompletedText, "", DialogButtons.Ok, 0, true);
+						wc.Dispose();
+						Host.MediaCenterEnvironment.Dialog(o.Error == null ? Settings.DownloadCompletedText : ConfigurationHelper.GetDictionaryKeyValue("titel_fehler-error"), "", DialogButtons.Ok, 0, true);
 				};
 				
 				wc.DownloadFileAsync(new Uri(path), Settings.DownloadDestination + path.Substring(slash));
@@ -917,7 +919,7 @@ namespace LandeRa.Code
       /// <summary>
       /// Gets or sets whether this navigation item is marked.
       /// </summary>
-      public bool IsFocused { get { return _isFocused; } set { FirePropertyChanged("VisualState"); _isFocused = value; } }
+      public bool IsFocused { get { return _isFocused; } set { _isFocused = value; FirePropertyChanged("VisualState"); } }
              
       /// <summary>
       /// Closes overlay navigation if present by removing opacity.

@@ -69,8 +69,8 @@ namespace LandeRa.Code
                 teasers = new Teaser[original.Length - 1];
 
 
-                mainPageTeaser.TeaserListChoiceType = TeaserListChoiceType.MainTeaser;
                 mainPageTeaser = original[0];
+                mainPageTeaser.TeaserListChoiceType = TeaserListChoiceType.MainTeaser;
                 if (NameOfTheChannel != null)
                 {
                     mainPageTeaser.NameOfTheChannel = NameOfTheChannel;
@@ -142,7 +142,7 @@ namespace LandeRa.Code
 
                 if (liveFound == true)
                 {
-                    if (liveIndex == 0)
+                    if (liveIndex == 1)
                     {
                         if (normalFound == true)
                         {

@@ -76,14 +76,13 @@ namespace LandeRa.Code
             get { return _playingIsPaused; }
             set
             {
-                // Both events fire before the field is assigned. PlayButtonGraphic is notified too
-                // because its value is derived from this flag.
+                // PlayButtonGraphic is notified too because its value is derived from this flag.
                 if (_playingIsPaused != value)
                 {
+                    _playingIsPaused = value;
                     FirePropertyChanged("PlayingIsPaused");
                     FirePropertyChanged("PlayButtonGraphic");
                 }
-                _playingIsPaused = value;
             }
         }
 
@@ -228,9 +227,9 @@ namespace LandeRa.Code
                 // Notifies only on a real change, unlike Position.
                 if (_currentPosition != value)
                 {
+                    _currentPosition = value;
                     FirePropertyChanged("CurrentPosition");
                 }
-                _currentPosition = value;
             }
         }
 
@@ -304,10 +303,9 @@ namespace LandeRa.Code
             get { return _scrollDelta; }
             set
             {
-                // The event fires before the new value is stored, and it fires even when the value
-                // is unchanged.
-                FirePropertyChanged("ScrollDelta");
+                // The event fires even when the value is unchanged.
                 _scrollDelta = value;
+                FirePropertyChanged("ScrollDelta");
             }
         }
 
@@ -321,9 +319,9 @@ namespace LandeRa.Code
                 // String != compares contents, so assigning an equal string raises no event.
                 if (_playingPosition != value)
                 {
+                    _playingPosition = value;
                     FirePropertyChanged("PlayingPosition");
                 }
-                _playingPosition = value;
             }
         }
 

@@ -268,7 +268,7 @@ namespace LandeRa.Code
             {
                 TimeSpan played = new TimeSpan();
 
-                int currPos = CurrentPlaylist.GetTeaserPosition(Broadcast.ID);
+                int currPos = CurrentPlaylist == null ? 0 : CurrentPlaylist.GetTeaserPosition(Broadcast.ID);
 
                 for (int i = 0; i < currPos; i++)
                 {

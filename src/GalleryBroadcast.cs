@@ -521,7 +521,7 @@ namespace LandeRa.Code
                 return GalleryItems[index].SetPosition(index >= 0, index == 0);
             }
 
-            int betragindex = Math.Abs(GalleryItems.Length - Math.Abs(index));
+            int betragindex = (index % GalleryItems.Length + GalleryItems.Length) % GalleryItems.Length;
 
             if (betragindex < GalleryItems.Length)
             {

@@ -81,6 +81,7 @@ namespace LandeRa.Code
             {
                 if (_autoScrolling != value)
                 {
+                    _autoScrolling = value;
                     FirePropertyChanged("AutoScrolling");
                     
                     if (IsAudio)
@@ -98,8 +99,6 @@ namespace LandeRa.Code
 
                 if (value) // Force update if the auto-scroll is turned on and VirtualIndex hasn't changed at all.
                     FirePropertyChanged("GalleryItemIndex");
-
-                _autoScrolling = value;
             }
         }
         

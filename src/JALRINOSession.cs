@@ -104,6 +104,7 @@ namespace LandeRa.Code
                 t.Start(request);
                 
                 BackPage();
+                return;
             }
             else if (_pageLastWentTo == "FullScreenVideoPage" && request.PageName == "VideoPage")
             {

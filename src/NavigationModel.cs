@@ -283,7 +283,7 @@ namespace LandeRa.Code
             List<TopLevelNavigationItem> items = (List<TopLevelNavigationItem>)_topLevelNavigation.Source;
 
             int indexForFallback = items.FindIndex(delegate(TopLevelNavigationItem t) { return t.Key == "JALRINO_TV"; });
-            if (indexForFallback > 0)
+            if (indexForFallback >= 0)
             {
                 items.RemoveAt(indexForFallback);
                 TopLevelNavigationItem liveItem = new TopLevelNavigationItem(this, "live", "Live".ToUpper(), true, "");
@@ -551,7 +551,7 @@ namespace LandeRa.Code
             catch (Exception ex)
             {
                 Logger.Log(ex.Message);
-                return null;
+                return new Teaser[0];
             }
         }
 
@@ -638,9 +638,9 @@ namespace LandeRa.Code
             {
                 if (_navigationControlFocused != value)
                 {
+                    _navigationControlFocused = value;
                     FirePropertyChanged("NavigationControlFocused");
                 }
-                _navigationControlFocused = value;
             }
         }
     }

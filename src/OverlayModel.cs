@@ -592,7 +592,7 @@ namespace LandeRa.Code
                     new Thread(delegate()
                     {
                         Thread.Sleep(500);
-                        OnScrollFinished.Invoke();
+                        Microsoft.MediaCenter.UI.Application.DeferredInvoke(delegate { OnScrollFinished.Invoke(); }, null, TimeSpan.Zero);
                     }).Start();
                 }
                 catch (Exception e)

@@ -78,10 +78,9 @@ namespace LandeRa.Code
             {
                 if (_navigationState != value)
                 {
+                    _navigationState = value;
                     FirePropertyChanged("NavigationState");
                 }
-
-                _navigationState = value;
             }
         }
 

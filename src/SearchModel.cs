@@ -64,8 +64,10 @@ namespace LandeRa.Code
       set
       {
         if (this._sortOption != value)
+        {
+          this._sortOption = value;
           this.FirePropertyChanged("SortOption");
-        this._sortOption = value;
+        }
 
       }
     }
@@ -135,17 +137,18 @@ namespace LandeRa.Code
         SearchTerm = searchTerm;
         Application.Current.GlobalSearchTerm = searchTerm;
         Teaser[] searchTeasers = Navigation.GetSearchResults(searchTerm, 25, 0,this.State, out totalCount);
+        string rtfSearchTerm = searchTerm.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
         if (searchTeasers.Length > 1)
         {
           this.SearchCountLabel = "{\\rtf1" +
                             "{\\colortbl ;\\red250\\green125\\blue25;\\red153\\green153\\blue153;} " +
-                            this.ResourceManager.Titel_Suche_Ergebnisse.Replace("%(SUCHBEGRIFF)", "\"\\cf1 " + searchTerm + "\\cf2\"").Replace("%(ANZAHL)", "\\cf1 " + totalCount.ToString() + " \\cf2") + "}";
+                            this.ResourceManager.Titel_Suche_Ergebnisse.Replace("%(SUCHBEGRIFF)", "\"\\cf1 " + rtfSearchTerm + "\\cf2\"").Replace("%(ANZAHL)", "\\cf1 " + totalCount.ToString() + " \\cf2") + "}";
         }
         else if (searchTeasers.Length == 1)
         {
           this.SearchCountLabel = "{\\rtf1" +
                             "{\\colortbl ;\\red250\\green125\\blue25;\\red153\\green153\\blue153;} " +
-                            this.ResourceManager.Titel_Suche_Ergebnis.Replace("%(SUCHBEGRIFF)", "\"\\cf1 " + searchTerm + "\\cf2\"") + "}";
+                            this.ResourceManager.Titel_Suche_Ergebnis.Replace("%(SUCHBEGRIFF)", "\"\\cf1 " + rtfSearchTerm + "\\cf2\"") + "}";
         }
         else
         {

@@ -39,6 +39,7 @@ namespace LandeRa.Code
                 UpdateUrl = updateUrl;
             }
             CurrentClientVersion = (string)key.GetValue("Version");
+            key.Close();
         }
 
         public static string RegistryRoot

@@ -513,7 +513,7 @@ namespace LandeRa.Code
                     }
                 }
 
-                double pos_newsslider_left = (SLIDER_MAX - (trackingPos.TotalMilliseconds /totalLength.TotalMilliseconds * SLIDER_MAX));
+                double pos_newsslider_left = totalLength.Ticks > 0 ? (SLIDER_MAX - (trackingPos.TotalMilliseconds /totalLength.TotalMilliseconds * SLIDER_MAX)) : ScrollAmount;
                 ScrollDelta = (int)Math.Round(pos_newsslider_left - ScrollAmount);
 
                 PlayingPosition = CurrentTimePosition.Hours > 0 ? string.Format("{0}:{1}:{2}", CurrentTimePosition.Hours.ToString("00"), CurrentTimePosition.Minutes.ToString("00"), CurrentTimePosition.Seconds.ToString("00"))

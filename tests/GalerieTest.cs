@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using LandeRa.Code;
 using Microsoft.MediaCenter;
@@ -25,11 +26,13 @@ namespace LandeRa.Tests
             Assert.False(bilder.LeftAllowed);
 
             int vorher = Dienst.Anfragen.Length;
+            ConcurrentQueue<bool> schau = Gelesen(bilder, "AutoScrolling", () => bilder.AutoScrolling);
             bilder.DoIncrementGalleryIndex(null);
             Assert.Equal("2 / 4", galerie.Counter);
             Assert.Equal("Der Krater aus der Luft.", bilder.GetCurrentGalleryItem.Content);
             Assert.True(galerie.PlayingIsPaused); // wer blaettert, haelt die Schau an
             Assert.False(bilder.AutoScrolling);
+            Assert.False(schau.Last());
             Warte(() => Seit(vorher, "/ivw?code=family_g_vulkane_bild2"));
 
             bilder.IncrementGalleryIndex();
@@ -72,6 +75,7 @@ namespace LandeRa.Tests
             Assert.Equal("Der Teig geht auf.", galerie.CGalleryItem9.Content);
             Assert.Equal("Frisches Gemüse vom Markt.", galerie.GalleryItem8.Content);
             Assert.Equal("(Quelle: Kochen mit Frieda)", galerie.CGalleryItem8.Source);
+            Assert.Equal("Gedeckter Tisch.", galerie.CGalleryItem1.Content); // drei Bilder fuellen reihum alle Plaetze
 
             galerie.UpdateRight();
             Assert.Equal("Der Teig geht auf.", galerie.CGalleryItem8.Content);

@@ -67,12 +67,10 @@ namespace LandeRa.Tests
 
             SecondLevelOverviewPageModel seite = Uebersicht(para);
             Teaser[] aktuellste = seite.CurrentChoice.Options.Cast<Teaser>().ToArray();
-            // der Dienst liefert den Livestream als neuesten zuerst; er steht vorn in der Liste,
-            // der Hauptteaser ist ein Beitrag
-            Assert.Equal("e_eroeffnung", seite.PageMainTeaser.ID);
-            Assert.False(seite.PageMainTeaser.IsLiveVideo);
-            Assert.Equal(new[] { "l_buehne", "e_umzug" }, aktuellste.Select(t => t.ID));
-            Assert.True(aktuellste[0].IsLiveVideo);
+            // der Dienst liefert den Livestream als neuesten zuerst; er bleibt vorn und wird der Hauptteaser
+            Assert.Equal("l_buehne", seite.PageMainTeaser.ID);
+            Assert.True(seite.PageMainTeaser.IsLiveVideo);
+            Assert.Equal(new[] { "e_eroeffnung", "e_umzug" }, aktuellste.Select(t => t.ID));
             Assert.Equal("Sommerfest der Regionen", seite.ChannelTitle);
         }
 
@@ -115,6 +113,13 @@ namespace LandeRa.Tests
             para = Lande();
             Assert.Equal("VideoPage", para.PageName);
             Assert.Equal("h_nacht", para.BroadcastID);
+
+            // faellt der Dienst aus, fuehrt sie zu ihrer Uebersicht
+            Dienst.Stop();
+            try { hafen.NavigateAndPlay(); } finally { Dienst.Start(); }
+            para = Lande();
+            Assert.Equal("SecondLevelOverviewPage", para.PageName);
+            Assert.Equal("s_hafen", para.BroadcastID);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -157,6 +158,14 @@ namespace LandeRa.Tests
         protected static bool Seit(int vorher, string pfad)
         {
             return Dienst.Anfragen.Skip(vorher).Any(a => a.StartsWith(pfad, StringComparison.Ordinal));
+        }
+
+        /// <summary>Was ein Binding des Markups liest, sobald die Eigenschaft ihre Aenderung meldet.</summary>
+        protected static ConcurrentQueue<T> Gelesen<T>(Microsoft.MediaCenter.UI.IPropertyObject quelle, string eigenschaft, Func<T> lies)
+        {
+            ConcurrentQueue<T> gelesen = new ConcurrentQueue<T>();
+            quelle.PropertyChanged += (s, p) => { if (p == eigenschaft) { gelesen.Enqueue(lies()); } };
+            return gelesen;
         }
 
         protected static string[] Ids(IEnumerable teaser)

@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Linq;
 using LandeRa.Code;
 using Microsoft.MediaCenter;
@@ -23,8 +24,15 @@ namespace LandeRa.Tests
             Assert.Equal("SearchPage", suche.PageName);
             Assert.Equal("search", suche.NavigationState.CurrentTop.Key);
 
+            // das Markup liest bei jeder Meldung schon den neuen Zustand
+            ConcurrentQueue<bool> navigation = Gelesen(Navigation, "NavigationControlFocused", () => Navigation.NavigationControlFocused);
+            Navigation.NavigationControlFocused = true;
+            Assert.True(navigation.Single());
+            TopLevelNavigationItem kontakt = Eintrag("kontakt");
+            ConcurrentQueue<int> zustand = Gelesen(kontakt, "VisualState", () => kontakt.VisualState);
             Eintrag("live").SetFocus();
-            Eintrag("kontakt").SetFocus();
+            kontakt.SetFocus();
+            Assert.Equal(1, zustand.Last());
             Assert.Equal(new[] { "kontakt" }, Navigation.TopLevelNavigation().Cast<TopLevelNavigationItem>()
                 .Concat(Navigation.MetaNavigation().Cast<TopLevelNavigationItem>()).Where(e => e.IsFocused).Select(e => e.Key));
 

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using LandeRa.Code;
 using Microsoft.MediaCenter;
 using Xunit;
@@ -50,6 +52,13 @@ namespace LandeRa.Tests
             Spiele("s_wissen", "w_vulkane");
 
             OverlayModel start = new OverlayModel { NavigationItem = Eintrag("start"), State = Seite.NavigationState };
+            // das Ende des Blaetterns meldet das Overlay auf dem UI-Thread
+            Thread ui = null, gemeldet = null;
+            Microsoft.MediaCenter.UI.Application.DeferredInvoke(a => ui = Thread.CurrentThread, null, TimeSpan.Zero);
+            start.OnScrollFinished.Invoked += (s, e) => gemeldet = Thread.CurrentThread;
+            start.HandleScrollCallEnd();
+            Warte(() => gemeldet != null);
+            Assert.Same(ui, gemeldet);
             Assert.Equal(new[] { "Europa wählt", "Klima und Umwelt", "Sommerfest der Regionen", "Tipps", "Meist gesehen", "Aktuellste" },
                 Titel(start.CurrentLevel.Items));
             Oeffne(start, 3);

@@ -42,6 +42,7 @@ namespace LandeRa.Tests
             // erste 25, die neueste als Hauptteaser heraus, dann 16 weitere ab 25: lueckenlos
             string[] aktuellste = Ids(seite.CurrentChoice.Options);
             Assert.Equal("abend_0", seite.PageMainTeaser.ID);
+            Assert.Equal(TeaserListChoiceType.MainTeaser, seite.PageMainTeaser.TeaserListChoiceType);
             Assert.Equal("Abendnachrichten vom " + DateTime.Today.ToString("dd.MM.yyyy"), seite.PageMainTeaser.Title);
             Assert.Equal(new[] { "l_landtag" }.Concat(Folgen(1, 39)), aktuellste);
             Assert.Equal(aktuellste.Take(4), Ids(seite.Pager.TeasersToShow));

@@ -24,7 +24,7 @@ namespace LandeRa.Tests
             Lande();
             App.ShowTV();
             Assert.Equal("JALRINO", Host.MediaCenterEnvironment.PlayedMedia);
-            Assert.Equal(MediaType.Audio, Host.MediaCenterEnvironment.PlayedMediaType);
+            Assert.Equal(MediaType.TV, Host.MediaCenterEnvironment.PlayedMediaType);
             Assert.False(App.TvShowFailed);
             Assert.Equal("TVPage", Seite.PageName);
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -35,17 +36,28 @@ namespace LandeRa.Tests
             video.PlayStream();
             Assert.Equal(Adresse + "dateien/w_vulkane_veryhigh.wmv", Host.MediaCenterEnvironment.PlayedMedia);
             Assert.True(Seit(vorher, "/dateien/w_vulkane.asx"));
+            ConcurrentQueue<string> position = Gelesen(video, "PlayingPosition", () => video.PlayingPosition);
+            ConcurrentQueue<TimeSpan> stelle = Gelesen(video, "CurrentPosition", () => video.CurrentPosition);
+            ConcurrentQueue<int> regler = Gelesen(video, "ScrollDelta", () => video.ScrollAmount + video.ScrollDelta);
 
             Transport.Position = TimeSpan.FromSeconds(90);
             Warte(() => video.PlayingPosition == "01:30" && video.TotalLength == "14:45");
             Warte(() => video.ScrollAmount == 833); // 927 - 927 * 90 s / 885 s
+            // bei jeder Meldung liest das Markup schon den neuen Wert: der Regler zielt auf 927, dann auf 833
+            Warte(() => regler.Count(v => v == 833) >= 2);
+            Assert.Empty(regler.Where(v => v != 927 && v != 833));
+            Assert.Contains("01:30", position);
+            Assert.Contains(TimeSpan.FromSeconds(90), stelle);
+            ConcurrentQueue<bool> pause = Gelesen(video, "PlayingIsPaused", () => video.PlayingIsPaused);
 
             video.PausePlaying();
             Assert.Equal(PlayState.Paused, Transport.PlayState);
             Assert.True(video.PlayingIsPaused);
+            Assert.True(pause.Last());
             video.TogglePlaying();
             Assert.Equal(PlayState.Playing, Transport.PlayState);
             Assert.False(video.PlayingIsPaused);
+            Assert.False(pause.Last());
 
             video.PlayStreamInHD();
             Assert.Equal(Adresse + "dateien/w_vulkane_hd.wmv", Host.MediaCenterEnvironment.PlayedMedia);
@@ -91,6 +103,7 @@ namespace LandeRa.Tests
             BroadcastState bs = Spiele("s_wissen", "w_vulkane");
             StreamBroadcast video = (StreamBroadcast)bs.Broadcast;
             video.PlayStream();
+            Assert.Equal(TimeSpan.Zero, bs.CuePointsPlayedAmount); // ohne Playlist ist nichts davon gespielt
 
             List<CuePoint> kapitel = video.CuePoints.Cast<CuePoint>().ToList();
             Assert.Equal(new[] { "Einleitung", "Wie Magma entsteht", "Der Ausbruch", "Leben am Vulkan" }, kapitel.Select(k => k.Title));

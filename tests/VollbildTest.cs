@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Linq;
 using LandeRa.Code;
 using Microsoft.MediaCenter;
@@ -37,10 +38,12 @@ namespace LandeRa.Tests
             Assert.Equal(PlayState.Playing, Transport.PlayState);
             Assert.Equal(stream, App.CurrentStream);
 
+            ConcurrentQueue<PaneState> bereich = Gelesen(App, "PaneState", () => App.PaneState);
             App.TogglePlayerPane();
             Assert.Equal(PaneState.PlayerOpened, App.PaneState);
             App.TogglePlayerPane();
             Assert.Equal(PaneState.AllClosed, App.PaneState);
+            Assert.Equal(new[] { PaneState.PlayerOpened, PaneState.AllClosed }, bereich.ToArray());
 
             // vom Player zurueck zur Startseite haelt das Video an
             App.Session.GoBack();

@@ -26,6 +26,7 @@ namespace Microsoft.MediaCenter
     {
         Unknown,
         Audio,
+        TV,
         Video
     }
 

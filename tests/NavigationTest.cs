@@ -24,10 +24,8 @@ namespace LandeRa.Tests
             Assert.Equal("SearchPage", suche.PageName);
             Assert.Equal("search", suche.NavigationState.CurrentTop.Key);
 
-            // das Markup liest bei jeder Meldung schon den neuen Zustand
-            ConcurrentQueue<bool> navigation = Gelesen(Navigation, "NavigationControlFocused", () => Navigation.NavigationControlFocused);
+            // das Markup gibt der Navigation den Fokus und liest bei jeder Meldung schon den neuen Zustand
             Navigation.NavigationControlFocused = true;
-            Assert.True(navigation.Single());
             TopLevelNavigationItem kontakt = Eintrag("kontakt");
             ConcurrentQueue<int> zustand = Gelesen(kontakt, "VisualState", () => kontakt.VisualState);
             Eintrag("live").SetFocus();

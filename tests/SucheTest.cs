@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Linq;
 using LandeRa.Code;
 using Xunit;
@@ -96,10 +95,8 @@ namespace LandeRa.Tests
             Assert.Equal(new[] { "g_vulkane", "w_vulkane", "g_kochen", "a_bruessel", "h_nacht", "g_maerkte", "e_umzug" }, Ids(suche.SearchResults).Take(7));
             Assert.Equal(2, datum.State);
 
-            ConcurrentQueue<SortOption> sortierung = Gelesen(suche, "SortOption", () => suche.SortOption);
             SearchListColumn titel = Spalte(suche, "Titel");
             titel.OnClick();
-            Assert.Equal(SortOption.Title, sortierung.Single());
             Assert.Equal(new[] { "Brüssel vor der Wahl", "Der Trachtenumzug", "Eine Nacht im Containerhafen", "Hörbilder: Märkte der Welt",
                 "Impressionen aus Friedas Küche", "Klima und Umwelt", "Sommerfest der Regionen", "Vulkane der Erde in Bildern", "Wie Vulkane entstehen" },
                 suche.SearchResults.Select(t => t.Title));

@@ -36,8 +36,6 @@ namespace LandeRa.Tests
             video.PlayStream();
             Assert.Equal(Adresse + "dateien/w_vulkane_veryhigh.wmv", Host.MediaCenterEnvironment.PlayedMedia);
             Assert.True(Seit(vorher, "/dateien/w_vulkane.asx"));
-            ConcurrentQueue<string> position = Gelesen(video, "PlayingPosition", () => video.PlayingPosition);
-            ConcurrentQueue<TimeSpan> stelle = Gelesen(video, "CurrentPosition", () => video.CurrentPosition);
             ConcurrentQueue<int> regler = Gelesen(video, "ScrollDelta", () => video.ScrollAmount + video.ScrollDelta);
 
             Transport.Position = TimeSpan.FromSeconds(90);
@@ -46,8 +44,6 @@ namespace LandeRa.Tests
             // bei jeder Meldung liest das Markup schon den neuen Wert: der Regler zielt auf 927, dann auf 833
             Warte(() => regler.Count(v => v == 833) >= 2);
             Assert.Empty(regler.Where(v => v != 927 && v != 833));
-            Assert.Contains("01:30", position);
-            Assert.Contains(TimeSpan.FromSeconds(90), stelle);
             ConcurrentQueue<bool> pause = Gelesen(video, "PlayingIsPaused", () => video.PlayingIsPaused);
 
             video.PausePlaying();

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LandeRa.Tests
 {
-    /// <summary>Job 22: der Dienst meldet einen Fehler, ein Video hat keinen Stream.</summary>
+    /// <summary>Der Dienst meldet einen Fehler, ein Video hat keinen Stream.</summary>
     public class FehlerTest : MediathekTest
     {
         [Fact]

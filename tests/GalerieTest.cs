@@ -7,7 +7,7 @@ using Xunit;
 
 namespace LandeRa.Tests
 {
-    /// <summary>Job 13: eine Bildergalerie ansehen.</summary>
+    /// <summary>Eine Bildergalerie ansehen.</summary>
     public class GalerieTest : MediathekTest
     {
         [Fact]

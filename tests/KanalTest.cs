@@ -5,7 +5,7 @@ using Xunit;
 namespace LandeRa.Tests
 {
     /// <summary>
-    /// Job 10: einen Kanal (Sendung, Rubrik, Thema) oder das Event waehlen und seine Uebersicht sehen.
+    /// Einen Kanal (Sendung, Rubrik, Thema) oder das Event waehlen und seine Uebersicht sehen.
     /// </summary>
     public class KanalTest : MediathekTest
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace LandeRa.Tests
 {
-    /// <summary>Jobs 17 und 18: die Merkliste und "zuletzt gesehen".</summary>
+    /// <summary>Die Merkliste und "zuletzt gesehen".</summary>
     public class MerklisteTest : MediathekTest
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LandeRa.Tests
 {
-    /// <summary>Job 2: Eintraege der Navigation waehlen, zurueckgehen.</summary>
+    /// <summary>Eintraege der Navigation waehlen, zurueckgehen.</summary>
     public class NavigationTest : MediathekTest
     {
         [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace LandeRa.Tests
 {
-    /// <summary>Job 16: die Navigation als Overlay ueber dem laufenden Player.</summary>
+    /// <summary>Die Navigation als Overlay ueber dem laufenden Player.</summary>
     public class OverlayTest : MediathekTest
     {
         [Fact]

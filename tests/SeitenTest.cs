@@ -8,7 +8,7 @@ using Xunit;
 namespace LandeRa.Tests
 {
     /// <summary>
-    /// Jobs 4-9: Nachrichten, Sendung verpasst, Live, Sendungen A-Z, Rubriken, Themen. Jede Seite
+    /// Nachrichten, Sendung verpasst, Live, Sendungen A-Z, Rubriken, Themen. Jede Seite
     /// wird ueber ihren Eintrag der Navigation geoeffnet; der Test legt ihr Seitenmodell an wie das
     /// Markup und liest, was die Seite zeigt.
     /// </summary>

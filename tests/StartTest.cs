@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LandeRa.Tests
 {
-    /// <summary>Job 1: das Add-in oeffnen (auch als Vorschau) und schliessen.</summary>
+    /// <summary>Das Add-in oeffnen (auch als Vorschau) und schliessen.</summary>
     public class StartTest : MediathekTest
     {
         [Fact]

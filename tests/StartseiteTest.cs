@@ -5,7 +5,7 @@ using Xunit;
 
 namespace LandeRa.Tests
 {
-    /// <summary>Job 3: die Startseite mit Tipps, Meistgesehenem, Neuestem und ihren Themen.</summary>
+    /// <summary>Die Startseite mit Tipps, Meistgesehenem, Neuestem und ihren Themen.</summary>
     public class StartseiteTest : MediathekTest
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 namespace LandeRa.Tests
 {
     /// <summary>
-    /// Job 11: einen Begriff suchen und die Spalten der Treffer sortieren (Treffer merken: MerklisteTest).
+    /// Einen Begriff suchen und die Spalten der Treffer sortieren (Treffer merken: MerklisteTest).
     /// </summary>
     public class SucheTest : MediathekTest
     {

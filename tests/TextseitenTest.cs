@@ -4,7 +4,7 @@ using Xunit;
 
 namespace LandeRa.Tests
 {
-    /// <summary>Job 19: Hilfe, Kontakt und Impressum.</summary>
+    /// <summary>Hilfe, Kontakt und Impressum.</summary>
     public class TextseitenTest : MediathekTest
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace LandeRa.Tests
 {
-    /// <summary>Job 20: Fernsehen, wenn eine TV-Karte und der Sender eingerichtet sind.</summary>
+    /// <summary>Fernsehen, wenn eine TV-Karte und der Sender eingerichtet sind.</summary>
     public class TvTest : MediathekTest
     {
         [Fact]

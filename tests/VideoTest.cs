@@ -10,7 +10,7 @@ using Xunit;
 namespace LandeRa.Tests
 {
     /// <summary>
-    /// Jobs 12, 14, 15: ein Video ansehen, das Ende eines Beitrags (naechster Titel oder Trenner) und
+    /// Ein Video ansehen, das Ende eines Beitrags (naechster Titel oder Trenner) und
     /// was unter dem Player steht ("Weitere Beiträge", "Ähnliche Themen").
     /// </summary>
     public class VideoTest : MediathekTest

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LandeRa.Tests
 {
-    /// <summary>Job 21: Video oder Bild im Vollbild, zurueck.</summary>
+    /// <summary>Video oder Bild im Vollbild, zurueck.</summary>
     public class VollbildTest : MediathekTest
     {
         [Fact]

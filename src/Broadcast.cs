@@ -190,8 +190,8 @@ namespace LandeRa.Code
         /// SLIDER_MAX and _scrollAmount start equal. ScrollAmount can be changed through its
         /// setter, while SLIDER_MAX is only reachable from subclasses.
         /// </summary>
-        protected int SLIDER_MAX = 927;
-        private int _scrollAmount = 927;
+        protected int SLIDER_MAX = Settings.SLIDER_MAX;
+        private int _scrollAmount = Settings.SLIDER_MAX;
 
         private TimeSpan _addedPosition = new TimeSpan();
 

@@ -50,7 +50,7 @@ namespace LandeRa.Code
             {
                 int count = _broadcast.GalleryItems.Length - 1;
                 if (count < 1) count = 1; // Failsafe if items have length 0 for some reason. Division by 0 must be avoided anyway.
-                return 927 / count;
+                return Settings.SLIDER_MAX / count;
             }
         }
 

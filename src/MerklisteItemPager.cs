@@ -87,8 +87,8 @@ namespace LandeRa.Code
 
                 ret = Math.Ceiling((double)MerklisteModelItems.Length / (double)PagerSize);
 
-                if (ret > 10)
-                    ret = 10;
+                if (ret > MAX_PAGER_LENGTH)
+                    ret = MAX_PAGER_LENGTH;
 
                 return ret;
             }

@@ -84,7 +84,7 @@ namespace LandeRa.Code
                 dblRetVal = Math.Ceiling((Double)this.OverlayItems.Length / (Double)this.PagerSize);
 
                 // With 50 items at size 4 the count of 13 is reported as 10.
-                if (dblRetVal > 10) dblRetVal = 10;
+                if (dblRetVal > MAX_PAGER_LENGTH) dblRetVal = MAX_PAGER_LENGTH;
 
                 return dblRetVal;
             }

@@ -634,13 +634,13 @@ namespace LandeRa.Code
             {
                 if (hours < 1 && SliderMaxSize == new Size(945, 0))
                 {
-                    SLIDER_MAX = 927;
+                    SLIDER_MAX = Settings.SLIDER_MAX;
                     ScrollAmount += 27;
                     SliderMaxSize = new Size(972, 0);
                 }
                 else if (hours < 1 && SliderMaxSize == new Size(918, 0))
                 {
-                    SLIDER_MAX = 927;
+                    SLIDER_MAX = Settings.SLIDER_MAX;
                     ScrollAmount += 54;
                     SliderMaxSize = new Size(972, 0);
                 }

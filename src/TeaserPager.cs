@@ -143,9 +143,9 @@ namespace LandeRa.Code
                     number = Math.Ceiling((Double)Teasers.Length / (Double)PagerSize);
              
                 // do not allow more then 10 pages in search
-                if (number > 10)
+                if (number > MAX_PAGER_LENGTH)
                 {
-                    number = 10;
+                    number = MAX_PAGER_LENGTH;
                 }
                 return number;
             }

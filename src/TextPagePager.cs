@@ -58,9 +58,9 @@ namespace LandeRa.Code
 
                 num_pages = Math.Ceiling((double)TextObjects.Length / (double)PagerSize);
 
-                if (num_pages > 10)
+                if (num_pages > MAX_PAGER_LENGTH)
                 {
-                    num_pages = 10;
+                    num_pages = MAX_PAGER_LENGTH;
                 }
                 
                 return num_pages;

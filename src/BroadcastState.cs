@@ -169,7 +169,7 @@ namespace LandeRa.Code
             {
                 if (playlist.Type == PlaylistType.TEASER)
                 {
-                    Teaser teaser = playlist.Teasers[nextTrack] as Teaser;
+                    Teaser teaser = playlist.Teasers[nextTrack];
 
                     JumpTo(teaser);
                 }
@@ -272,8 +272,7 @@ namespace LandeRa.Code
 
                 for (int i = 0; i < currPos; i++)
                 {
-                    TimeSpan c = CurrentPlaylist.Teasers[i].VideoLength;
-                    played += c;
+                    played += CurrentPlaylist.Teasers[i].VideoLength;
                 }
 
                 return played;
@@ -291,8 +290,7 @@ namespace LandeRa.Code
 
                     for (int i = 0; i < CurrentPlaylist.Teasers.Count; i++)
                     {
-                        TimeSpan c = CurrentPlaylist.Teasers[i].VideoLength;
-                        cuePointsTotalLength += c;
+                        cuePointsTotalLength += CurrentPlaylist.Teasers[i].VideoLength;
                     }
 
                     return cuePointsTotalLength.ToString();

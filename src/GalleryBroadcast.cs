@@ -585,7 +585,7 @@ namespace LandeRa.Code
         {
             get
             {
-                return @"resx://LandeRa/LandeRa.Resources/GalleryPage"; ;
+                return @"resx://LandeRa/LandeRa.Resources/GalleryPage";
 
             }
         }
@@ -593,11 +593,11 @@ namespace LandeRa.Code
         
         public override bool IsVideoBroadcast
         {
-            get { return false; ; }
+            get { return false; }
         }
         public override bool IsLiveVideoBroadcast
         {
-            get { return false; ; }
+            get { return false; }
         }
         public override string Image
         {
@@ -929,7 +929,7 @@ namespace LandeRa.Code
                     this._streamDuration = currentStreamDuration;
 
 
-                    double streamAmount = (double)sp.TotalMilliseconds / this._streamDuration.TotalMilliseconds;
+                    double streamAmount = sp.TotalMilliseconds / this._streamDuration.TotalMilliseconds;
                     double scrollPos = this.SLIDER_MAX - streamAmount * this.SLIDER_MAX;
                     ScrollDelta = (int)Math.Round(scrollPos - ScrollAmount);
 

@@ -7,7 +7,7 @@ using Microsoft.MediaCenter;
 
 namespace LandeRa.Code
 {
-    public class ImageChanger : Microsoft.MediaCenter.UI.ModelItem
+    public class ImageChanger : ModelItem
     {
 
 
@@ -38,7 +38,7 @@ namespace LandeRa.Code
             : base()
         {
             this.Owner = owner;
-            _broadcast = (GalleryBroadcast)owner;
+            _broadcast = owner;
 
             _onGalleryItemIndexDecremented = new Command(this);
             _onGalleryItemIndexIncremented = new Command(this);

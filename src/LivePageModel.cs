@@ -35,9 +35,7 @@ namespace LandeRa.Code
             FirstLoaded = new Command(this);
             FirstLoaded.Invoked += delegate(object s, EventArgs o)
             {
-                // Arguments are evaluated left to right, so the current Live array is read before
-                // _live is set to the new batch; the Live setter then stores the merged result.
-                Live = AddTeasers(Live, _live = Navigation.GetLive(16, 25, State));
+                Live = AddTeasers(Live, Navigation.GetLive(16, 25, State));
 
                 // Assigning a new pager goes through the setter, which raises "Pager" so the view
                 // rebinds to the merged teasers.
@@ -52,7 +50,7 @@ namespace LandeRa.Code
                 // Built lazily with four teasers per page from page 0; reading it triggers the
                 // first fetch through Live if that has not happened yet.
                 if (_pager == null)
-                    _pager = new LandeRa.Code.TeaserPager(Live, 4, 0, State, "live", false, false);
+                    _pager = new TeaserPager(Live, 4, 0, State, "live", false, false);
                 return _pager;
             }
             set
@@ -119,9 +117,7 @@ namespace LandeRa.Code
                 if (_live == null)
                 {
                     _live = Navigation.GetLive(25, 0, State);
-                    // The out parameter always overwrites this value, so it is the teaser chosen
-                    // by SetPageMainTeaser that reaches PageMainTeaser.
-                    Teaser mainTeaserForPage = new Teaser();
+                    Teaser mainTeaserForPage;
                     _live = SetPageMainTeaser(_live, out mainTeaserForPage);
                     PageMainTeaser = mainTeaserForPage;
                     // Queued by name with a delay of 1000, so the larger fetch runs after the

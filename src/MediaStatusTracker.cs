@@ -6,7 +6,7 @@ namespace LandeRa.Code
 {
     public delegate void MediaStatusHandler(MediaTransport transport);
 
-    public class MediaStatusTracker : Microsoft.MediaCenter.UI.ModelItem
+    public class MediaStatusTracker : ModelItem
     {
 
 

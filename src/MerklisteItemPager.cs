@@ -83,9 +83,7 @@ namespace LandeRa.Code
         {
             get
             {
-                double ret = 0;
-
-                ret = Math.Ceiling((double)MerklisteModelItems.Length / (double)PagerSize);
+                double ret = Math.Ceiling((double)MerklisteModelItems.Length / (double)PagerSize);
 
                 if (ret > MAX_PAGER_LENGTH)
                     ret = MAX_PAGER_LENGTH;

@@ -227,7 +227,7 @@ namespace LandeRa.Code
 
 
 
-            Application.Current.Session.GoTo(PageRequest.MAKE_SecondLevelOverviewPage(_state, channel.ID, channel.Title, (channel.TeaserListChoiceType == TeaserListChoiceType.FullBroadcast) ? true : false));
+            Application.Current.Session.GoTo(PageRequest.MAKE_SecondLevelOverviewPage(_state, channel.ID, channel.Title, channel.TeaserListChoiceType == TeaserListChoiceType.FullBroadcast));
             return _state;
              
         }
@@ -321,55 +321,34 @@ namespace LandeRa.Code
 
         public Teaser[] GetSendungVerpasstTeasers(Int32 maxLength, Int32 pagerOffset, String date, NavigationState state)
         {
-            Teaser[] items = new Teaser[0];
-
-
-
             DTO.teaserlist showList = Agent.SendungVerpasst(
                 ConfigurationHelper.GetSendungVerpasstServiceUrl(this.Configuration), maxLength, pagerOffset, date);
-
-            items = Agent.GetMCETeasers(showList, state, TeaserListChoiceType.MissedProgram);
-
-            return items;
+            return Agent.GetMCETeasers(showList, state, TeaserListChoiceType.MissedProgram);
         }
 
         public DTO.channellist GetSendungenAbisZChannels()
         {
 
-            DTO.channellist chanelListForLetters = Agent.SendungenAbisZChannels(ConfigurationHelper.GetSendungenAbisZServiceUrl(this.Configuration));
-
-
-            return chanelListForLetters;
+            return Agent.SendungenAbisZChannels(ConfigurationHelper.GetSendungenAbisZServiceUrl(this.Configuration));
         }
 
         public Teaser[] GetSendungenAbisZTeasers(Int32 maxLength, string characterRangeStart, string characterRangeEnd, NavigationState state)
         {
-            Teaser[] items = new Teaser[0];
-
-
-
             DTO.teaserlist showList = Agent.SendungenAbisZTeasers(
                 ConfigurationHelper.GetSendungenAbisZServiceUrl(this.Configuration), characterRangeStart, characterRangeEnd);
-
-            items = Agent.GetMCETeasers(showList, state, TeaserListChoiceType.SendungenAZ);
-
-            return items;
+            return Agent.GetMCETeasers(showList, state, TeaserListChoiceType.SendungenAZ);
         }
 
         public Teaser[] GetThemen(Int32 maxLength, Int32 pagerOffset, NavigationState state)
         {
-            Teaser[] items = new Teaser[0];
             DTO.teaserlist showList = Agent.Themen(ConfigurationHelper.GetThemenServiceUrl(this.Configuration), maxLength, pagerOffset);
-            items = Agent.GetMCETeasers(showList, state, TeaserListChoiceType.ThemenRubriken);
-            return items;
+            return Agent.GetMCETeasers(showList, state, TeaserListChoiceType.ThemenRubriken);
         }
 
         public Teaser[] GetRubriken(Int32 maxLength, Int32 pagerOffset, NavigationState state)
         {
-            Teaser[] items = new Teaser[0];
             DTO.teaserlist showList = Agent.Rubriken(ConfigurationHelper.GetRubrikenServiceUrl(this.Configuration), maxLength, pagerOffset);
-            items = Agent.GetMCETeasers(showList, state, TeaserListChoiceType.ThemenRubriken);
-            return items;
+            return Agent.GetMCETeasers(showList, state, TeaserListChoiceType.ThemenRubriken);
         }
 
 
@@ -464,13 +443,9 @@ namespace LandeRa.Code
 
         public Teaser[] GetTippsNoChannels(TeaserListChoiceType choice, Int32 maxLength, Int32 pagerOffset, NavigationState state)
         {
-            Teaser[] items = new Teaser[0];
-
-            DTO.teaserlist showList = null;
-            showList = Agent.TippsNoChannels(ConfigurationHelper.GetTippsServiceUrl(this.Configuration),
+            DTO.teaserlist showList = Agent.TippsNoChannels(ConfigurationHelper.GetTippsServiceUrl(this.Configuration),
                 maxLength, pagerOffset);
-            items = Agent.GetMCETeasers(showList, state, choice);
-            return items;
+            return Agent.GetMCETeasers(showList, state, choice);
         }
 
         public Teaser[] GetSearchResults(String searchString, Int32 maxLength, Int32 pagerOffset, NavigationState state, out Int32 batch)
@@ -479,8 +454,7 @@ namespace LandeRa.Code
             batch = 0;
             try
             {
-                DTO.teaserlist showList = null;
-                showList = Agent.DetailsSuche(ConfigurationHelper.GetSucheServiceUrl(), searchString, maxLength, pagerOffset);
+                DTO.teaserlist showList = Agent.DetailsSuche(ConfigurationHelper.GetSucheServiceUrl(), searchString, maxLength, pagerOffset);
                 if (showList != null)
                 {
                     if (showList.batchSpecified == true)
@@ -521,8 +495,6 @@ namespace LandeRa.Code
             {
 
 
-                Teaser[] items = new Teaser[0];
-
                 DTO.teaserlist showList = null;
                 switch (choice)
                 {
@@ -545,8 +517,7 @@ namespace LandeRa.Code
                         throw new Exception("Unknown teaser type");
                 }
 
-                items = Agent.GetMCETeasers(showList, state, choice);
-                return items;
+                return Agent.GetMCETeasers(showList, state, choice);
             }
             catch (Exception ex)
             {
@@ -576,27 +547,20 @@ namespace LandeRa.Code
 
         public Teaser[] GetWeitere(String id, Int32 maxLength, Int32 offSet, NavigationState state, TeaserListChoiceType choice)
         {
-            Teaser[] items = new Teaser[0];
-
             DTO.teaserlist showList = Agent.WeitereBeitrage(ConfigurationHelper.GetWeitereBeitrageServiceUrl(), id, maxLength, offSet);
-            items = Agent.GetMCETeasers(showList, state, choice);
-            return items;
+            return Agent.GetMCETeasers(showList, state, choice);
         }
 
         public Teaser[] GetTeasers(String id, NavigationState state)
         {
-            Teaser[] items = new Teaser[0];
             DTO.teaserlist showList = Agent.Teaser(ConfigurationHelper.GetTeaserServiceUrl(this.Configuration), id);
-            items = Agent.GetMCETeasers(showList, state, TeaserListChoiceType.MainTeaser);
-            return items;
+            return Agent.GetMCETeasers(showList, state, TeaserListChoiceType.MainTeaser);
         }
 
         public Teaser[] GetLive(Int32 maxLength, Int32 offset, NavigationState state)
         {
-            Teaser[] items = new Teaser[0];
             DTO.teaserlist showList = Agent.Live(ConfigurationHelper.GetLiveServiceUrl(this.Configuration), maxLength, offset);
-            items = Agent.GetMCETeasers(showList, state, TeaserListChoiceType.Live);
-            return items;
+            return Agent.GetMCETeasers(showList, state, TeaserListChoiceType.Live);
         }
 
 

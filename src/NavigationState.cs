@@ -48,8 +48,7 @@ namespace LandeRa.Code
         {
             // MemberwiseClone copies the array reference, so the clone shares the path array with
             // this state until a New... method gives it a fresh array.
-            var result = (NavigationState) MemberwiseClone();
-            return result;
+            return (NavigationState) MemberwiseClone();
         }
 
         public NavigationState NewForTopNavigation(TopLevelNavigationItem top)
@@ -68,8 +67,7 @@ namespace LandeRa.Code
         {
             // Unlike NewForTopNavigation, the top argument is not applied, so the result keeps
             // this state's path.
-            NavigationState result = NewCloned();
-            return result;
+            return NewCloned();
         }
 
 

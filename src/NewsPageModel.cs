@@ -154,7 +154,7 @@ namespace LandeRa.Code
           
                    _aktuellste=Navigation.GetPageTeasers("_NACHRICHTEN", TeaserListChoiceType.CurrentBroadcasts, 25, 0, State,false);
                     
-                     Teaser pageMainTeaser = new Teaser();
+                     Teaser pageMainTeaser;
                      _aktuellste = SetPageMainTeaser(_aktuellste, out pageMainTeaser);
                      PageMainTeaser = pageMainTeaser;
                      FirstLoaded.Invoke();

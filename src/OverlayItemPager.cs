@@ -79,9 +79,8 @@ namespace LandeRa.Code
         {
             get
             {
-                double dblRetVal = 0;
                 // The casts keep the fraction, so 10 items at size 4 give 2.5, rounded up to 3.
-                dblRetVal = Math.Ceiling((Double)this.OverlayItems.Length / (Double)this.PagerSize);
+                double dblRetVal = Math.Ceiling((Double)this.OverlayItems.Length / (Double)this.PagerSize);
 
                 // With 50 items at size 4 the count of 13 is reported as 10.
                 if (dblRetVal > MAX_PAGER_LENGTH) dblRetVal = MAX_PAGER_LENGTH;

@@ -459,12 +459,11 @@ namespace LandeRa.Code
         public void ChangeTab(int tabIndex)
         {
             if (this.QueryLetters.Count <= tabIndex) { return; }
-            OverlayItem[] sendungenAzItems = new OverlayItem[0];
             Teaser[] teasers = Navigation.GetSendungenAbisZTeasers(25, QueryLetters[tabIndex], QueryLetters[tabIndex], NewState);
 
             ChosenLetter = QueryLetters[tabIndex];
 
-            sendungenAzItems = new OverlayItem[teasers.Length];
+            OverlayItem[] sendungenAzItems = new OverlayItem[teasers.Length];
             for (int h = 0; h < teasers.Length; h++)
             {
                 sendungenAzItems[h] = new OverlayItem(teasers[h].ID,
@@ -867,23 +866,19 @@ namespace LandeRa.Code
 
         private Teaser[] GetAktuellste(string id, int maxLength, int offset)
         {
-            Teaser[] teasers = Navigation.GetPageTeasers(id, TeaserListChoiceType.CurrentBroadcasts, maxLength, offset, NewState, false);
-            return teasers;
+            return Navigation.GetPageTeasers(id, TeaserListChoiceType.CurrentBroadcasts, maxLength, offset, NewState, false);
         }
         private Teaser[] GetLive(int maxLength)
         {
-            Teaser[] teasers = Navigation.GetLive(maxLength, 0, NewState);
-            return teasers;
+            return Navigation.GetLive(maxLength, 0, NewState);
         }
         private Teaser[] GetThemen()
         {
-            Teaser[] teasers = Navigation.GetThemen(25, 0, NewState);
-            return teasers;
+            return Navigation.GetThemen(25, 0, NewState);
         }
         private Teaser[] GetRubriken()
         {
-            Teaser[] teasers = Navigation.GetRubriken(25, 0, NewState);
-            return teasers;
+            return Navigation.GetRubriken(25, 0, NewState);
         }
         #endregion
     }

@@ -11,7 +11,7 @@ using System.Xml.Serialization;
 using LandeRa.Code.DTO;
 namespace LandeRa.Code
 {
-    public class PageRequest : Microsoft.MediaCenter.UI.ModelItem
+    public class PageRequest : ModelItem
     {
 
 
@@ -258,7 +258,7 @@ namespace LandeRa.Code
                     {
                         if (v.key == "logo_alttext")
                         {
-                            retVal.AltText = v.Value as String;
+                            retVal.AltText = v.Value;
                         }
                     }
             }

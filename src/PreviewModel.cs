@@ -37,7 +37,6 @@ namespace LandeRa.Code
 
         public PreviewModel()
         {
-            ;
         }
 
 
@@ -209,7 +208,6 @@ namespace LandeRa.Code
 
         private Teaser[] GetSimilar()
         {
-            Teaser[] teasers = new Teaser[0];
             string channelID = "";
             if (ShowOriginalChannelID)
             {
@@ -219,8 +217,7 @@ namespace LandeRa.Code
             {
                 channelID = this.Broadcast.AdditionalChannelID;
             }
-            teasers = Application.Current.Navigation.GetWeitere(channelID, 25, 0, TeaserNavigationState, this.TeaserListChoiceType);
-            return teasers;
+            return Application.Current.Navigation.GetWeitere(channelID, 25, 0, TeaserNavigationState, this.TeaserListChoiceType);
         }
 
         private bool ShowOriginalChannelID

@@ -41,8 +41,7 @@ namespace LandeRa.Code
 
     public void OnClick()
     {
-      int state = this.State;
-      if (state == -1)
+      if (this.State == -1)
       {
         this.Parent.SortOption = this.Option;
         this.State = 2;

@@ -6,16 +6,16 @@ namespace LandeRa.Code
 
   public class SearchModel : BasePageModel
   {
-    private Microsoft.MediaCenter.UI.Command _onSorting;
+    private Command _onSorting;
     private TeaserPager _pager;
     private SortOption _sortOption;
-    public Microsoft.MediaCenter.UI.Command OnSorting
+    public Command OnSorting
     {
       get
       {
         if (this._onSorting == null)
         {
-          this._onSorting = new Microsoft.MediaCenter.UI.Command(this);
+          this._onSorting = new Command(this);
         }
         return this._onSorting;
       }

@@ -40,7 +40,7 @@ namespace LandeRa.Code
 
         public SecondLevelOverviewPageModel()
         {
-            FirstLoaded = new Microsoft.MediaCenter.UI.Command(this);
+            FirstLoaded = new Command(this);
             FirstLoaded.Invoked += delegate(object s, EventArgs o)
             {
                 Teaser[] newaktuellste = Navigation.GetPageTeasers(ChannelID, TeaserListChoiceType.CurrentBroadcasts, 16,
@@ -181,7 +181,7 @@ namespace LandeRa.Code
                     {
                         teaser.ContextChannelID = ChannelID;
                     }
-                    Teaser mainTeaser = new Teaser();
+                    Teaser mainTeaser;
                     _aktuellste = SetPageMainTeaser(SortLiveTeaserToBeginning(_aktuellste), out mainTeaser);
                     PageMainTeaser = mainTeaser;
                     FirstLoaded.Invoke();

@@ -617,7 +617,7 @@ namespace LandeRa.Code
                     {
                         SLIDER_MAX = 873;
                         ScrollAmount -= 27;
-                        SliderMaxSize = new Size(945 - (int)27, 0);
+                        SliderMaxSize = new Size(945 - 27, 0);
                     }
                 }
                 else

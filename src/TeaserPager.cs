@@ -4,7 +4,7 @@ using Microsoft.MediaCenter.UI;
 
 namespace LandeRa.Code
 {
-    public class TeaserPager : LandeRa.Code.BasePager
+    public class TeaserPager : BasePager
     {
        
         public TeaserPager(Teaser[] teasers, Int32 pagerSize, Int32 currentPage, NavigationState state, String channelTitle, Boolean showLinkToSearch, Boolean isSearchResultPager)
@@ -138,9 +138,7 @@ namespace LandeRa.Code
             get
             {
 
-                double number = 0;
-               
-                    number = Math.Ceiling((Double)Teasers.Length / (Double)PagerSize);
+                double number = Math.Ceiling((Double)Teasers.Length / (Double)PagerSize);
              
                 // do not allow more then 10 pages in search
                 if (number > MAX_PAGER_LENGTH)

@@ -54,9 +54,7 @@ namespace LandeRa.Code
         public override double NumberOfPages
         {
             get {
-                double num_pages = 0;
-
-                num_pages = Math.Ceiling((double)TextObjects.Length / (double)PagerSize);
+                double num_pages = Math.Ceiling((double)TextObjects.Length / (double)PagerSize);
 
                 if (num_pages > MAX_PAGER_LENGTH)
                 {

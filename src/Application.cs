@@ -680,10 +680,10 @@ namespace LandeRa.Code
                         List<string> titles = new List<string>();
 
                         // Letters "0-9" and "-"
-                        string createdITitleWave1 = "";
-                        string createdITitleWave2 = "";
-                        bool createdIContentValue1 = false;
-                        bool createdIContentValue2 = false;
+                        string tmpLetter = "";
+                        string lastLetter = "";
+                        bool lastLetterAvailable = false;
+                        bool lastLetterAdded = false;
                         int j = 0;
 
                         for (int i = 0; i < chs.channel.Length; i++)
@@ -693,10 +693,10 @@ namespace LandeRa.Code
                             if (tempLetter == "Item09") // Letter 0-9
                             {
                                 tempLetter = "0-9";
-                                createdITitleWave1 = tempLetter;
-                                createdITitleWave2 = tempLetter;
-                                createdIContentValue1 = chs.channel[i].Value;
-                                createdIContentValue2 = true;
+                                tmpLetter = tempLetter;
+                                lastLetter = tempLetter;
+                                lastLetterAvailable = chs.channel[i].Value;
+                                lastLetterAdded = true;
                                 j--;
                             }
                             else
@@ -712,12 +712,12 @@ namespace LandeRa.Code
                         }
 
                         // Manually add specially created titles and corresponding values
-                        if (createdIContentValue2)
+                        if (lastLetterAdded)
                         {
-                            titles.Add(createdITitleWave2);
+                            titles.Add(lastLetter);
                             options[chs.channel.Length - 1] = new Command(this);
-                            options[chs.channel.Length - 1].Description = createdITitleWave1;
-                            options[chs.channel.Length - 1].Available = createdIContentValue1;
+                            options[chs.channel.Length - 1].Description = tmpLetter;
+                            options[chs.channel.Length - 1].Available = lastLetterAvailable;
                         }
 
                         this.QueryLetters = titles;

@@ -83,21 +83,21 @@ namespace LandeRa.Code
             return teasers;
         }
 
-        protected Teaser[] AddTeasers(Teaser[] _old, Teaser[] _new)
+        protected Teaser[] AddTeasers(Teaser[] oldTeasers, Teaser[] newTeasers)
         {
-            Teaser[] teasers = _old;
-            if (_new != null)
+            Teaser[] teasers = oldTeasers;
+            if (newTeasers != null)
             {
-                teasers = new Teaser[_old.Length + _new.Length];
+                teasers = new Teaser[oldTeasers.Length + newTeasers.Length];
 
-                int oldLength = _old.Length;
+                int oldLength = oldTeasers.Length;
                 for (int i = 0; i < oldLength; i++)
                 {
-                    teasers[i] = _old[i];
+                    teasers[i] = oldTeasers[i];
                 }
-                for (int i = 0; i < _new.Length; i++)
+                for (int i = 0; i < newTeasers.Length; i++)
                 {
-                    teasers[oldLength + i] = _new[i];
+                    teasers[oldLength + i] = newTeasers[i];
                 }
             }
             return teasers;
@@ -108,7 +108,7 @@ namespace LandeRa.Code
         {
             if (list.Length > 0)
             {
-                Int32 ind = 0;
+                Int32 index = 0;
                 Int32 liveIndex = 0;
                 Int32 normalIndex = -1;
                 Boolean liveFound = false;
@@ -120,7 +120,7 @@ namespace LandeRa.Code
                     {
                         if (liveFound == false)
                         {
-                            liveIndex = ind;
+                            liveIndex = index;
                         }
                         liveFound = true;
                     }
@@ -128,7 +128,7 @@ namespace LandeRa.Code
                     {
                         if (normalFound == false)
                         {
-                            normalIndex = ind;
+                            normalIndex = index;
                         }
                         normalFound = true;
                     }
@@ -137,7 +137,7 @@ namespace LandeRa.Code
                         break;
                     }
 
-                    ind++;
+                    index++;
                 }
 
                 if (liveFound == true)
@@ -146,10 +146,10 @@ namespace LandeRa.Code
                     {
                         if (normalFound == true)
                         {
-                            Teaser dummy = list[normalIndex];
-                            Teaser dummy2 = list[liveIndex];
-                            list[normalIndex] = dummy2;
-                            list[liveIndex] = dummy;
+                            Teaser normalTeaser = list[normalIndex];
+                            Teaser liveTeaser = list[liveIndex];
+                            list[normalIndex] = liveTeaser;
+                            list[liveIndex] = normalTeaser;
                         }
                     }
 
@@ -157,10 +157,10 @@ namespace LandeRa.Code
                     {
                         if (normalFound == true)
                         {
-                            Teaser dummy = list[normalIndex];
-                            Teaser dummy2 = list[liveIndex];
-                            list[normalIndex] = dummy2;
-                            list[liveIndex] = dummy;
+                            Teaser normalTeaser = list[normalIndex];
+                            Teaser liveTeaser = list[liveIndex];
+                            list[normalIndex] = liveTeaser;
+                            list[liveIndex] = normalTeaser;
                         }
                     }
                 }
@@ -181,11 +181,11 @@ namespace LandeRa.Code
         public void Track(String requestIVWCountURL, String requestIVWFamilyURL)
         {
             // execute web requests in another thred
-            System.Threading.Thread _thread = new System.Threading.Thread(TrackAndLog);
+            System.Threading.Thread thread = new System.Threading.Thread(TrackAndLog);
             string[] parameters = new string[2];
             parameters[0] = requestIVWCountURL;
             parameters[1] = requestIVWFamilyURL;
-            _thread.Start(parameters);
+            thread.Start(parameters);
         }
 
         private static void TrackAndLog(object obj)

@@ -96,8 +96,8 @@ namespace LandeRa.Code
             try
             {
                 Thread t = new Thread(TrackAndLogWorker);
-                object[] s = { broadcast, imageIndex };
-                t.Start(s);
+                object[] parameters = { broadcast, imageIndex };
+                t.Start(parameters);
             }
             catch (Exception e)
             {
@@ -107,9 +107,9 @@ namespace LandeRa.Code
 
         private static void TrackAndLogWorker(object obj)
         {
-            object[] pp = obj as object[];
-            Broadcast broadcast = pp[0] as Broadcast;
-            int? imageIndex = pp[1] as int?;
+            object[] parameters = obj as object[];
+            Broadcast broadcast = parameters[0] as Broadcast;
+            int? imageIndex = parameters[1] as int?;
 
             if (imageIndex == null)
             {

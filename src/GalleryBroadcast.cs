@@ -521,11 +521,11 @@ namespace LandeRa.Code
                 return GalleryItems[index].SetPosition(index >= 0, index == 0);
             }
 
-            int betragindex = (index % GalleryItems.Length + GalleryItems.Length) % GalleryItems.Length;
+            int wrappedIndex = (index % GalleryItems.Length + GalleryItems.Length) % GalleryItems.Length;
 
-            if (betragindex < GalleryItems.Length)
+            if (wrappedIndex < GalleryItems.Length)
             {
-                return GalleryItems[betragindex].SetPosition(index >= 0, index == 0);
+                return GalleryItems[wrappedIndex].SetPosition(index >= 0, index == 0);
             }
 
             return result;
@@ -638,9 +638,9 @@ namespace LandeRa.Code
         {
             get
             {
-                int lenght = 0;
-                int.TryParse(Value.details.length, out lenght);
-                if (lenght == 1)
+                int length = 0;
+                int.TryParse(Value.details.length, out length);
+                if (length == 1)
                 {
                     return "1 Bild";
                 }
@@ -732,8 +732,8 @@ namespace LandeRa.Code
                 string ret = "";
                 if (Value != null && Value.details != null && Value.details.otherChannels != null)
                 {
-                    string[] abc = Value.details.otherChannels.Split(new char[] { ';' });
-                    ret = abc[0];
+                    string[] channels = Value.details.otherChannels.Split(new char[] { ';' });
+                    ret = channels[0];
                 }
                 return ret;
             }

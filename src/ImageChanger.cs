@@ -317,13 +317,13 @@ namespace LandeRa.Code
                 try
                 {
                     // get the current position in the stream
-                    TimeSpan xyz = Application.Current.Host.MediaCenterEnvironment.MediaExperience.Transport.Position;
+                    TimeSpan streamPosition = Application.Current.Host.MediaCenterEnvironment.MediaExperience.Transport.Position;
 
                     // calculate the next position in the stream
                     TimeSpan position = GetStartingMarkOfItem(GalleryItemIndex + 1);
 
                     // calculate the left time
-                    TimeSpan interval = position.Subtract(xyz);
+                    TimeSpan interval = position.Subtract(streamPosition);
 
                     // set the maximum for interval
                     // interval will be calculated from the streaming position

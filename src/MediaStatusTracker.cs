@@ -44,8 +44,8 @@ namespace LandeRa.Code
                 OnPlaying = onPlaying;
                 OnWinding = onWinding;
                 
-                _transport.PropertyChanged += new PropertyChangedEventHandler(MediaExperience_PropertyChanged);
-                MediaExperience_PropertyChanged(_transport, "PlayState");
+                _transport.PropertyChanged += new PropertyChangedEventHandler(Transport_PropertyChanged);
+                Transport_PropertyChanged(_transport, "PlayState");
 
                 if (!_updateTimer.Enabled)
                     _updateTimer.Start();
@@ -55,7 +55,7 @@ namespace LandeRa.Code
             }
         }
 
-        void MediaExperience_PropertyChanged(IPropertyObject sender, string property)
+        void Transport_PropertyChanged(IPropertyObject sender, string property)
         {
             Logger.Log("sender != _transport is" + (sender != _transport).ToString());
             if (sender != _transport)
@@ -132,7 +132,7 @@ namespace LandeRa.Code
             Logger.Log("MediaStatusHandler Stopwatching()");
             if (transport != null)
             {
-                transport.PropertyChanged -= new PropertyChangedEventHandler(MediaExperience_PropertyChanged);
+                transport.PropertyChanged -= new PropertyChangedEventHandler(Transport_PropertyChanged);
                 try
                 {
                     transport.PlayRate = 0;

@@ -58,9 +58,9 @@ namespace LandeRa.Code
         public void PlayAll()
         {
             Playlist playlist = new Playlist(State, PlaylistType.Merkliste, null);
-            foreach (MerklisteModelItem mitem in Application.Current.UserCollection.Items)
+            foreach (MerklisteModelItem item in Application.Current.UserCollection.Items)
             {
-                playlist.MerklisteItems.Add(mitem.Item);
+                playlist.MerklisteItems.Add(item.Item);
             }
             playlist.Play(0);
         }

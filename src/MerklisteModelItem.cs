@@ -184,7 +184,7 @@ namespace LandeRa.Code
                         // make broadcast                        
                         bs = NavigationState.MakeBroadcastState(teasers[0], playlist);
                     }
-                    else // Viceo und Image galleries pass no playlist
+                    else // Videos and image galleries pass no playlist
                     {
                         // The stored record itself is handed over with no playlist.
                         bs = NavigationState.MakeBroadcastState(Item, null);

@@ -416,17 +416,17 @@ namespace LandeRa.Code
 
                 // need to remove teaser of the current beitrag - it IS to be shown
                 // not as separator
-                List<Teaser> items2 = new List<Teaser>();
+                List<Teaser> uniqueSeparators = new List<Teaser>();
                 foreach (Teaser t in separatorItems)
                 {
                     if (t.ID != broadcastState.Broadcast.ID)
                     {
-                        items2.RemoveAll(teaser => t.ID == teaser.ID);
-                        items2.Add(t);
+                        uniqueSeparators.RemoveAll(teaser => t.ID == teaser.ID);
+                        uniqueSeparators.Add(t);
                     }
                 }
 
-                separatorItems = items2.ToArray();
+                separatorItems = uniqueSeparators.ToArray();
 
                 if (separatorItems.Length > 0) { separatorItems[0].BanderoleTitle = ConfigurationHelper.GetDictionaryKeyValue("titel_trenner1"); separatorItems[0].BanderoleBackground = new Color(250, 125, 25); }
                 if (separatorItems.Length > 1) { separatorItems[1].BanderoleTitle = ConfigurationHelper.GetDictionaryKeyValue("titel_trenner2"); separatorItems[1].BanderoleBackground = new Color(108, 107, 107); }
@@ -528,21 +528,21 @@ namespace LandeRa.Code
 
         public TextObject[] GetContentPage(String id)
         {
-            TextObject[] arrImpressum = new TextObject[0];
+            TextObject[] textObjects = new TextObject[0];
             DTO.page contentValue = Agent.Inhaltsseite(ConfigurationHelper.GetInhaltsseiteServiceUrl(), id);
             if (contentValue != null)
             {
-                arrImpressum = new TextObject[contentValue.pageElement.Length];
+                textObjects = new TextObject[contentValue.pageElement.Length];
                 Int32 i = 0;
-                foreach (LandeRa.Code.DTO.pagePageElement eachImp in contentValue.pageElement)
+                foreach (LandeRa.Code.DTO.pagePageElement element in contentValue.pageElement)
                 {
-                    arrImpressum[i] = new TextObject();
-                    arrImpressum[i].Title = eachImp.title;
-                    arrImpressum[i].Text = HttpUtility.HtmlDecode(eachImp.text);
+                    textObjects[i] = new TextObject();
+                    textObjects[i].Title = element.title;
+                    textObjects[i].Text = HttpUtility.HtmlDecode(element.text);
                     i++;
                 }
             }
-            return arrImpressum;
+            return textObjects;
         }
 
         public Teaser[] GetWeitere(String id, Int32 maxLength, Int32 offSet, NavigationState state, TeaserListChoiceType choice)

@@ -141,9 +141,9 @@ namespace LandeRa.Code
             }
             if (Type == default(PlaylistType))
             {
-                foreach (Teaser teas in Teasers)
+                foreach (Teaser teaser in Teasers)
                 {
-                    if (teas.ID == Id)
+                    if (teaser.ID == Id)
                     {
                         if (index+1 >= Teasers.Count)
                         {

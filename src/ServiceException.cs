@@ -30,9 +30,9 @@ namespace LandeRa.Code
         {
         }
 
-        public ServiceException(string dubugInfo, ServiceExceptionType exceptionType)
+        public ServiceException(string debugInfo, ServiceExceptionType exceptionType)
         {
-            this.DebugInfo = dubugInfo;
+            this.DebugInfo = debugInfo;
             this.ExceptionType = exceptionType;
         }
     }

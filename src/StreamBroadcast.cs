@@ -479,11 +479,11 @@ namespace LandeRa.Code
             }
             lastUrl = url;
         
-            Microsoft.MediaCenter.MediaTransport experience = null;
+            MediaTransport transport = null;
             
             try
             {
-                experience = Application.Current.Host.MediaCenterEnvironment.MediaExperience.Transport;
+                transport = Application.Current.Host.MediaCenterEnvironment.MediaExperience.Transport;
             }
             catch (Exception ex)
             {
@@ -492,12 +492,12 @@ namespace LandeRa.Code
 
             bool sliderSizeIsNotDefined = true;
 
-            Application.Current.MediaPositionTracker.WatchPosition(experience, delegate(Microsoft.MediaCenter.MediaTransport transport)
+            Application.Current.MediaPositionTracker.WatchPosition(transport, delegate(MediaTransport t)
             {
-                TimeSpan pos = transport.Position;
+                TimeSpan pos = t.Position;
                 CurrentPosition = pos;
 
-                TimeSpan trackingPos = transport.Position + AddedPosition;
+                TimeSpan trackingPos = t.Position + AddedPosition;
                 CurrentTimePosition = trackingPos;
 
                 TimeSpan totalLength = StreamDuration;
@@ -513,8 +513,8 @@ namespace LandeRa.Code
                     }
                 }
 
-                double pos_newsslider_left = totalLength.Ticks > 0 ? (SLIDER_MAX - (trackingPos.TotalMilliseconds /totalLength.TotalMilliseconds * SLIDER_MAX)) : ScrollAmount;
-                ScrollDelta = (int)Math.Round(pos_newsslider_left - ScrollAmount);
+                double scrollPos = totalLength.Ticks > 0 ? (SLIDER_MAX - (trackingPos.TotalMilliseconds /totalLength.TotalMilliseconds * SLIDER_MAX)) : ScrollAmount;
+                ScrollDelta = (int)Math.Round(scrollPos - ScrollAmount);
 
                 PlayingPosition = CurrentTimePosition.Hours > 0 ? string.Format("{0}:{1}:{2}", CurrentTimePosition.Hours.ToString("00"), CurrentTimePosition.Minutes.ToString("00"), CurrentTimePosition.Seconds.ToString("00"))
                                                                 : string.Format("{0}:{1}", CurrentTimePosition.Minutes.ToString("00"), CurrentTimePosition.Seconds.ToString("00"));
@@ -543,7 +543,7 @@ namespace LandeRa.Code
             _streamIsStopped = 
             _backFromFullScreenInvoked = false;
 
-            Application.Current.MediaStatusTracker.WatchWhenStreamEnds(experience, delegate(Microsoft.MediaCenter.MediaTransport t)
+            Application.Current.MediaStatusTracker.WatchWhenStreamEnds(transport, delegate(MediaTransport t)
             { 
                 PlayingIsPaused = false;
 

@@ -21,9 +21,9 @@ namespace LandeRa.Code
         {
         }
 
-        public StreamException(string dubugInfo)
+        public StreamException(string debugInfo)
         {
-            this.DebugInfo = dubugInfo;
+            this.DebugInfo = debugInfo;
         }
     }
 }

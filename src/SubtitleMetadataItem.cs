@@ -44,12 +44,12 @@ namespace LandeRa.Code
             Text = text;
             
                 System.Globalization.CultureInfo ci = new System.Globalization.CultureInfo("en-US");
-                double result = 0;
-                double result6 = 0;
-                double.TryParse(begin, System.Globalization.NumberStyles.Any, ci, out result);
-                double.TryParse(end, System.Globalization.NumberStyles.Any, ci, out result6);
-                Begin = new TimeSpan(0, 0, 0, ((int)result) - offset);
-                End = new TimeSpan(0, 0, 0, ((int)result6) - offset);
+                double beginSeconds = 0;
+                double endSeconds = 0;
+                double.TryParse(begin, System.Globalization.NumberStyles.Any, ci, out beginSeconds);
+                double.TryParse(end, System.Globalization.NumberStyles.Any, ci, out endSeconds);
+                Begin = new TimeSpan(0, 0, 0, ((int)beginSeconds) - offset);
+                End = new TimeSpan(0, 0, 0, ((int)endSeconds) - offset);
 
         }
         #endregion

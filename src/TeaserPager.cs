@@ -42,7 +42,7 @@ namespace LandeRa.Code
             get
             {
                 Teaser[] slots;
-                Boolean _showSearchTeaser = false;
+                Boolean showSearchTeaser = false;
                 // always show the most down allowed number of teasers if there is no paging anchor
                 if (DownAllowed)
                 {
@@ -50,7 +50,7 @@ namespace LandeRa.Code
                 }
                 else // only show the rest at the end of  the list
                 {
-                    _showSearchTeaser = ShowLinkToSearch;
+                    showSearchTeaser = ShowLinkToSearch;
 
                     Int32 numberOfItemsToShow = this.Teasers.Length - this.CurrentPage * this.PagerSize;
                     slots = new Teaser[numberOfItemsToShow];
@@ -58,19 +58,19 @@ namespace LandeRa.Code
                     // always show the search teaser on search result pages
                     if (IsSearchResultPager)
                     {
-                        _showSearchTeaser = true;
+                        showSearchTeaser = true;
                     }
 
                     // in case we don't have any results from the JALRINO server
                     if (this.Teasers.Length == 0)
                     {
-                        _showSearchTeaser = false;
+                        showSearchTeaser = false;
                         slots = new Teaser[0];
                     }
     
                 }
 
-                if (!_showSearchTeaser)
+                if (!showSearchTeaser)
                 {
                     // if no search teaser is shown - use all slots for teaser presentation
                     for (Int32 i = 0; i < slots.Length; i++)

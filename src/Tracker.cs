@@ -46,15 +46,15 @@ namespace LandeRa.Code
         public static void Track(string requestIVWCountURL, string requestIVWFamilyURL)
         {
             Thread t = new Thread(TrackAndLog);
-            string[] s = { requestIVWCountURL, requestIVWFamilyURL };
-            t.Start(s);
+            string[] pair = { requestIVWCountURL, requestIVWFamilyURL };
+            t.Start(pair);
         }
 
         private static void TrackAndLog(object obj)
         {
-            string[] p = obj as string[];
-            Application.Current.RestAgent.IVWTracking(p[0]);
-            Application.Current.RestAgent.IVWTracking(p[1]);
+            string[] pair = obj as string[];
+            Application.Current.RestAgent.IVWTracking(pair[0]);
+            Application.Current.RestAgent.IVWTracking(pair[1]);
         }
     }
 }

@@ -30,7 +30,7 @@ namespace LandeRa.Code
 
             // Only the first div's inner text is kept. If there is no div, or that div is empty,
             // the whole source is used, tags included.
-            string html = getContentBy_HTMLTags("div", source, false);
+            string html = GetContentByHtmlTags("div", source, false);
             if (html == "")
                 html = source;
 
@@ -80,8 +80,8 @@ namespace LandeRa.Code
                 // left.
                 while (IsMatch(tag, source))
                 {
-                    string tmpContent = getContentBy_HTMLTags(tag, source, true);
-                    string content = getContentBy_HTMLTags(tag, tmpContent, false);                    
+                    string tmpContent = GetContentByHtmlTags(tag, source, true);
+                    string content = GetContentByHtmlTags(tag, tmpContent, false);                    
                     source = source.Replace(tmpContent, content+" \\par ");                    
                 }
 
@@ -97,7 +97,7 @@ namespace LandeRa.Code
         /// <param name="source">string source</param>
         /// <param name="includeTags">determines if the open and finishing tags should be included</param>
         /// <returns>content of the matched Tag</returns>
-        private static string getContentBy_HTMLTags(string tag, string source, bool includeTags)
+        private static string GetContentByHtmlTags(string tag, string source, bool includeTags)
         {
             string content = string.Empty;
             if (source != null && source.Length > 0)
